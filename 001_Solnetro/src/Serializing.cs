@@ -1,0 +1,9 @@
+/*
+ * Declares an empty public class with no members of its own.
+ */
+namespace Solnetro
+{
+    public class Serializing
+    {
+    }
+}

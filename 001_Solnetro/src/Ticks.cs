@@ -1,0 +1,35 @@
+/*
+ * Converts between milliseconds and TimeSpan ticks, at 10,000 ticks per millisecond, returning int
+ * results.
+ */
+using System;
+
+using log4net;
+
+namespace Solnetro
+{
+    public static class Ticks
+    {
+        /// <summary>
+        /// Converts milliseconds into ticks.
+        /// </summary>
+        /// <param name="millseconds">Time in milliseconds.</param>
+        /// <returns>Time in ticks.</returns>
+        public static int FromMilliseconds(int millseconds)
+        {
+            // The product is computed as a long and then cast to int: 5 ms gives 50000 ticks.
+            return (int)(millseconds * TimeSpan.TicksPerMillisecond);
+        }
+
+        /// <summary>
+        /// Converts ticks into milliseconds.
+        /// </summary>
+        /// <param name="ticks">Time in ticks.</param>
+        /// <returns>Milliseconds.</returns>
+        public static int ToMilliseconds(int ticks)
+        {
+            // Integer division truncates, so 15000 ticks gives 1 ms.
+            return (int)(ticks / TimeSpan.TicksPerMillisecond);
+        }
+    }
+}

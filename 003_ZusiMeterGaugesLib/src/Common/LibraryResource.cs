@@ -1,0 +1,10 @@
+using System.Windows;
+
+namespace ZusiMeterGaugesLib.Common {
+    /// <summary>
+    /// This class declares no keys or members.
+    /// </summary>
+    public class LibraryResource {
+    }
+
+}

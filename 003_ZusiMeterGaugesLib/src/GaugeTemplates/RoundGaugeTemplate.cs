@@ -1,0 +1,65 @@
+using Solnetro;
+using System.Windows;
+using System.Xml;
+using System.Xml.Linq;
+using ZusiMeterGaugesLib.Enumerations;
+using ZusiMeterGaugesLib.Extensions;
+using ZusiMeterGaugesLib.Gauges;
+using ZusiMeterGaugesLib.Interfaces;
+
+namespace ZusiMeterGaugesLib.GaugeTemplates
+{
+    /// <summary>
+    /// Template for round dial gauges; it saves its dial and label settings when they differ from
+    /// the control defaults.
+    /// </summary>
+    public class RoundGaugeTemplate : AnalogTemplateBase
+    {
+        private readonly bool? _classicStyle;
+        private readonly double _dialEndAngle;
+        private readonly double _dialStartAngle;
+        private readonly double _dialStrokeThickness;
+        private readonly double _gaugeNameFontSize;
+        private readonly bool? _hasDigitalDisplay;
+        private readonly bool? _hasPassepartout;
+        private readonly NeedleFaceType _needleFace;
+        private readonly uint _numDecimals;
+        private readonly bool? _suppresFirstTickLabel;
+
+        /// <summary>
+        /// These names must match the public property names on the gauge exactly, or the values are
+        /// not saved.
+        /// </summary>
+        private static readonly string[] _propertyNames = new string[]
+        {
+            "GaugeNameFontSize", "ClassicStyle", "NeedleFace", "HasDigitalDisplay", "HasPassepartout",
+            "NumDecimals", "SuppressFirstTickLabel", "DialEndAngle", "DialStartAngle", "DialStrokeThickness"
+        };
+
+        public RoundGaugeTemplate(XNamespace ns, XElement x, float version)
+            : base(ns, x, version)
+        {
+            _classicStyle = x.GetAttrValue<bool?>("ClassicStyle", null);
+            _gaugeNameFontSize = (double)x.GetAttrValue("GaugeNameFontSize", double.NaN);
+            _hasDigitalDisplay = x.GetAttrValue<bool?>("HasDigitalDisplay", null);
+            _hasPassepartout = x.GetAttrValue<bool?>("HasPassepartout", null);
+            _needleFace = x.GetAttrEnum<NeedleFaceType>("NeedleFace", NeedleFaceType.Simple);
+            // Only NumDecimals is read with the namespace prefix, while every other attribute here
+            // is read without it.
+            _numDecimals = x.GetAttrValue(ns + "NumDecimals", 0u);
+            _suppresFirstTickLabel = x.GetAttrValue<bool?>("SuppressFirstTickLabel", null);
+            _dialEndAngle = (double)x.GetAttrValue("DialEndAngle", double.NaN);
+            _dialStartAngle = (double)x.GetAttrValue("DialStartAngle", double.NaN);
+            _dialStrokeThickness = (double)x.GetAttrValue("DialStrokeThickness", double.NaN);
+        }
+
+        protected override void BeginSave(XmlWriter writer) => writer.WriteStartElement("RoundGauge");
+        protected override IGauge CreateGauge() => new Gauge();
+
+        protected override void WriteAttributes(XmlWriter writer, IGauge g)
+        {
+            base.WriteAttributes(writer, g);
+            WriteAttributes(writer, g, _propertyNames);
+        }
+    }
+}

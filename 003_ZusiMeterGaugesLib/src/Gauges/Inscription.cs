@@ -1,0 +1,97 @@
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace ZusiMeterGaugesLib.Gauges
+{
+    public class Inscription : TextBlock
+    {
+        public static readonly DependencyProperty AutoAdjustProperty;
+
+        static Inscription()
+        {
+            // The owner type is given as Gauge, not Inscription.
+            AutoAdjustProperty = DependencyProperty.Register("AutoAdjust", typeof(bool), typeof(Gauge), new PropertyMetadata(true, OnAutoAdjustChanged));
+
+            TextProperty.AddOwner(typeof(Inscription), new FrameworkPropertyMetadata(OnTextChanged));
+        }
+
+        [Category("Allgemein")]
+        public bool AutoAdjust
+        {
+            get => (bool)GetValue(AutoAdjustProperty);
+            set => SetValue(AutoAdjustProperty, value);
+        }
+
+        public Inscription()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Same fit test as Adjust.
+        /// </summary>
+        private void Inscription_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (!string.IsNullOrEmpty(base.Text))
+            {
+                Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeights.Normal, FontStretch);
+                FormattedText text = new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
+
+                // Text that overflows the box gets tight line spacing, equal to the font size, so
+                // more lines fit.
+                if (text.Width > ActualWidth || text.Height > ActualHeight)
+                {
+                    LineHeight = FontSize;
+                    LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                }
+            }
+        }
+
+        private static void OnAutoAdjustChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as Inscription).OnAutoAdjustChanged((bool)e.NewValue);
+        }
+
+        private void OnAutoAdjustChanged(bool value)
+        {
+            Adjust(Text, value);
+        }
+
+        private static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            (d as Inscription).OnTextChanged((string)e.NewValue);
+        }
+
+        private void OnTextChanged(string value)
+        {
+            Adjust(value, AutoAdjust);
+        }
+
+        private void Adjust(string text, bool enabled)
+        {
+            if (enabled && !string.IsNullOrEmpty(text))
+            {
+                Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeights.Normal, FontStretch);
+                FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
+
+                // ActualWidth and ActualHeight are 0 before layout, so at that point any non-empty
+                // text counts as overflowing.
+                if (formattedText.Width > ActualWidth || formattedText.Height > ActualHeight)
+                {
+                    LineHeight = FontSize;
+                    LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                }
+            }
+            else
+            {
+                // Going back to NaN and MaxHeight restores the default line spacing when fitting
+                // is off or the text is empty.
+                LineHeight = double.NaN;
+                LineStackingStrategy = LineStackingStrategy.MaxHeight;
+            }
+        }
+    }
+}
