@@ -19,6 +19,16 @@ using System.Windows.Media;
 namespace Solnetro.ControlsKit
 {
     /// <summary>
+    /// Which dialog SelectFile opens: a file to open, a file to save or a folder.
+    /// </summary>
+    public enum FileSelectorBehavior
+    {
+        OpenFile,
+        SaveFile,
+        FolderPicker
+    }
+
+    /// <summary>
     /// Alle (Datei)Pfade ohne abschließenden Backslash verwenden!
     /// </summary>
     public class FileSelector : Control
@@ -46,7 +56,7 @@ namespace Solnetro.ControlsKit
 
         public static readonly DependencyProperty CornerRadiusProperty =
             DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(FileSelector),
-                                        new PropertyMetadata(null));
+                                        new PropertyMetadata(default(CornerRadius)));
 
         public static readonly DependencyProperty DefaultExtProperty =
             DependencyProperty.Register("DefaultExt", typeof(string), typeof(FileSelector),

@@ -47,7 +47,7 @@ namespace Solnetro.ControlsKit
         /// Identifies the CornerRadius dependency property.
         /// </summary>
         public static readonly DependencyProperty CornerRadiusProperty =
-        DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(InputBox), new PropertyMetadata(null));
+        DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(InputBox), new PropertyMetadata(default(CornerRadius)));
 
         /// <summary>
         /// Erhält oder setzt den Grad der Rundung der Ecken.

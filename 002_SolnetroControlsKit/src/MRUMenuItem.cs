@@ -28,6 +28,8 @@ namespace Solnetro.ControlsKit
         }
     }
 
+    public delegate void OpenMRUEventHandler(object sender, OpenMRUEventArgs e);
+
     public class MRUMenuItem : MenuItem
     {
         /// <summary>

@@ -90,7 +90,7 @@ public class VersionEditor : Control
 	private static void OnMajorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 	{
 		if (d is VersionEditor editor)
-			editor.AssembleVersion((ushort?)e.NewValue, 0, 0, 0);
+			editor.AssembleVersion((ushort?)e.NewValue, editor.Minor, editor.Build, editor.Revision);
 	}
 
 	private static void OnMinorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

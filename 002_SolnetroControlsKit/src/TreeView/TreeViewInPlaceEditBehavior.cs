@@ -1,7 +1,8 @@
 /*
  * Argument types for the edit-cancelled and edit-completed routed events. Each constructor binds
  * its instance to the matching event of TreeViewInPlaceEditBoxBehavior, so callers never pass the
- * routed event themselves.
+ * routed event themselves. TreeViewInPlaceEditBehavior holds the edit state of a tree item as
+ * attached properties, which TreeViewEx writes and the edit box follows.
  */
 using System.Windows;
 using System.Windows.Controls;
@@ -46,4 +47,30 @@ public class EditCompletedEventArgs : RoutedEventArgs
 		NewValue = newValue;
 		OldValue = oldValue;
 	}
+}
+
+/// <summary>Attached properties that hold the in-place edit state of a tree item.</summary>
+public static class TreeViewInPlaceEditBehavior
+{
+	/// <summary>True while the item is edited in place.</summary>
+	public static readonly DependencyProperty IsEditingProperty =
+		DependencyProperty.RegisterAttached("IsEditing", typeof(bool), typeof(TreeViewInPlaceEditBehavior), new PropertyMetadata(false));
+
+	/// <summary>Set by EndEdit before IsEditing turns false when the edit was cancelled.</summary>
+	public static readonly DependencyProperty IsEditCancelledProperty =
+		DependencyProperty.RegisterAttached("IsEditCancelled", typeof(bool), typeof(TreeViewInPlaceEditBehavior), new PropertyMetadata(false));
+
+	/// <summary>Set by EndEdit before IsEditing turns false when the edit was confirmed.</summary>
+	public static readonly DependencyProperty IsEditConfirmedProperty =
+		DependencyProperty.RegisterAttached("IsEditConfirmed", typeof(bool), typeof(TreeViewInPlaceEditBehavior), new PropertyMetadata(false));
+
+	public static bool GetIsEditing(DependencyObject obj) => (bool)obj.GetValue(IsEditingProperty);
+
+	public static void SetIsEditing(DependencyObject obj, bool value) => obj.SetValue(IsEditingProperty, value);
+
+	public static void SetIsEditCancelled(DependencyObject obj, bool value) => obj.SetValue(IsEditCancelledProperty, value);
+
+	public static bool GetIsEditConfirmed(DependencyObject obj) => (bool)obj.GetValue(IsEditConfirmedProperty);
+
+	public static void SetIsEditConfirmed(DependencyObject obj, bool value) => obj.SetValue(IsEditConfirmedProperty, value);
 }
