@@ -1,4 +1,5 @@
 using System.Windows;
+using ZusiMeterGaugesLib.Common;
 using ZusiMeterGaugesLib.Gauges;
 using ZusiMeterGaugesLib.Utils;
 
@@ -18,11 +19,12 @@ namespace ZusiMeterGaugesLib.CompoundGauges
 
         public DigitalGaugeControlBase()
         {
-
+            // The device binds its Style to GaugeStyle, which defaults to the digital read-out.
+            SetResourceReference(GaugeStyleProperty, Styles.DigitalTextGaugeStyleKey);
         }
 
         #region Private Methods
-        private void PB_Steuerwagen_PushedChanged(object sender, PushedChangedEventArgs e)
+        protected void PB_Steuerwagen_PushedChanged(object sender, PushedChangedEventArgs e)
         {
             if (e.Pushed)
             {
@@ -33,7 +35,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
             }
         }
 
-        private void PB_Variants_PushedChanged(object sender, PushedChangedEventArgs e)
+        protected void PB_Variants_PushedChanged(object sender, PushedChangedEventArgs e)
         {
             if (e.Pushed)
             {

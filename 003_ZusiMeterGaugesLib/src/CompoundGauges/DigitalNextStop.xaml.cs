@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using ZusiFahrpultLib.Bedien_Anzeigeelemente;
-using static ZusiMeterGaugesLib.Gauges.GaugeControlBase;
-using static ZusiMeterGaugesLib.Gauges.PushedButton;
+using static ZusiMeterGaugesLib.CompoundGauges.GaugeControlBase;
+using static ZusiMeterGaugesLib.Gauges.PushButton;
 using ZusiMeterGaugesLib.DigitalGauges;
 using ZusiMeterGaugesLib.Enumerations;
 using ZusiFahrpultLib;

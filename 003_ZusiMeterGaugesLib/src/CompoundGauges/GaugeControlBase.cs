@@ -99,6 +99,9 @@ namespace ZusiMeterGaugesLib.CompoundGauges
             if (template != null)
                 template.ApplyTemplate(this);
 
+            // The property callbacks run only on a change, so the loaded selection is handed on once here.
+            UpdateDevice((SelectedVariant << 1) | (uint)(IsSteuerwagen ? 1 : 0));
+
             IGauge device = this.FindNamedChild("device") as IGauge;
             if (device != null && template != null)
                 template.ApplyTemplate(device);

@@ -151,7 +151,7 @@ public class DigitalNextStopGauge : Gauge
           }
 
           _volTestTimer          =  new DispatcherTimer();
-          _volTestTimer.Interval =  new TimeSpan( (long) MillisecondsToTicks( _interval ) );
+          _volTestTimer.Interval =  new TimeSpan( (long) _interval.MillisecondsToTicks() );
           _volTestTimer.Tick     += VolTestTimer_Tick;
 
           Loaded += ( _, _ ) => _loaded = true;
@@ -160,6 +160,11 @@ public class DigitalNextStopGauge : Gauge
      public override IEnumerable<ZFtdID> GetAdditionalIDs()
      {
           return [ZFtdID.Zugverband_Erster_Triebwagen];
+     }
+
+     public override IEnumerable<ZProgID> GetProgIDs()
+     {
+          return [ZProgID.Buchfahrplan_Daten];
      }
 
      public override bool SetFtdData( FtdDataReceivedEventArgs e )

@@ -110,6 +110,20 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         }
 
         /// <summary>
+        /// Hands the layout values on to a control or its device. Attributes the layout leaves out
+        /// keep the object's own values, and properties the object lacks are skipped.
+        /// </summary>
+        public virtual void ApplyTemplate(object obj)
+        {
+            obj.SetPropertyValueIf("GaugeName", _gaugeName, !string.IsNullOrEmpty(_gaugeName));
+            obj.SetPropertyValueIf("FtdID", _ftdId, _ftdId != ZFtdID.Kein);
+            obj.SetPropertyValueIf("Unit", _unit, _unit != MeasuringUnit.None);
+            obj.SetPropertyValueIf("ValueMultiplier", _valueMultiplier, !double.IsNaN(_valueMultiplier));
+            obj.SetPropertyValueIf("IsSteuerwagen", _isSteuerwagen, _isSteuerwagen.HasValue);
+            obj.SetPropertyValueIf("SelectedVariant", _selectedVariant, _selectedVariant != 0);
+        }
+
+        /// <summary>
         /// A non-empty "type" names a concrete class that is looked up by simple name; otherwise
         /// the subclass builds its default gauge.
         /// </summary>

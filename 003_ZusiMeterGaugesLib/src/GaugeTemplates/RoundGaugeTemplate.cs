@@ -44,13 +44,29 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             _hasDigitalDisplay = x.GetAttrValue<bool?>("HasDigitalDisplay", null);
             _hasPassepartout = x.GetAttrValue<bool?>("HasPassepartout", null);
             _needleFace = x.GetAttrEnum<NeedleFaceType>("NeedleFace", NeedleFaceType.Simple);
-            // Only NumDecimals is read with the namespace prefix, while every other attribute here
-            // is read without it.
-            _numDecimals = x.GetAttrValue(ns + "NumDecimals", 0u);
+            _numDecimals = x.GetAttrValue("NumDecimals", 0u);
             _suppresFirstTickLabel = x.GetAttrValue<bool?>("SuppressFirstTickLabel", null);
             _dialEndAngle = (double)x.GetAttrValue("DialEndAngle", double.NaN);
             _dialStartAngle = (double)x.GetAttrValue("DialStartAngle", double.NaN);
             _dialStrokeThickness = (double)x.GetAttrValue("DialStrokeThickness", double.NaN);
+        }
+
+        /// <summary>
+        /// ClassicStyle goes first, because switching it resets several of the other values.
+        /// </summary>
+        public override void ApplyTemplate(object obj)
+        {
+            base.ApplyTemplate(obj);
+            obj.SetPropertyValueIf("ClassicStyle", _classicStyle, _classicStyle.HasValue);
+            obj.SetPropertyValueIf("GaugeNameFontSize", _gaugeNameFontSize, !double.IsNaN(_gaugeNameFontSize));
+            obj.SetPropertyValueIf("HasDigitalDisplay", _hasDigitalDisplay, _hasDigitalDisplay.HasValue);
+            obj.SetPropertyValueIf("HasPassepartout", _hasPassepartout, _hasPassepartout.HasValue);
+            obj.SetPropertyValueIf("NeedleFace", _needleFace, _needleFace != NeedleFaceType.Simple);
+            obj.SetPropertyValueIf("NumDecimals", _numDecimals, _numDecimals != 0);
+            obj.SetPropertyValueIf("SuppressFirstTickLabel", _suppresFirstTickLabel, _suppresFirstTickLabel.HasValue);
+            obj.SetPropertyValueIf("DialEndAngle", _dialEndAngle, !double.IsNaN(_dialEndAngle));
+            obj.SetPropertyValueIf("DialStartAngle", _dialStartAngle, !double.IsNaN(_dialStartAngle));
+            obj.SetPropertyValueIf("DialStrokeThickness", _dialStrokeThickness, !double.IsNaN(_dialStrokeThickness));
         }
 
         protected override void BeginSave(XmlWriter writer) => writer.WriteStartElement("RoundGauge");

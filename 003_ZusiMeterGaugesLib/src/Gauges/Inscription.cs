@@ -28,6 +28,7 @@ namespace ZusiMeterGaugesLib.Gauges
         public Inscription()
             : base()
         {
+            Loaded += Inscription_Loaded;
         }
 
         /// <summary>

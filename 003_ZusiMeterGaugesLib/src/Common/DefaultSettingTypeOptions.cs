@@ -1,0 +1,14 @@
+/*
+ * Which default backgrounds a settings change applies to; the flags combine.
+ */
+using System;
+
+namespace ZusiMeterGaugesLib.Common
+{
+    [Flags]
+    public enum DefaultSettingTypeOptions
+    {
+        Dial = 1,
+        Text = 2
+    }
+}

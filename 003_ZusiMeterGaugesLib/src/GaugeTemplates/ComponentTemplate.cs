@@ -1,0 +1,23 @@
+/*
+ * Template of a "Component" layout entry (a desk block). Blocks have no common default, so the
+ * entry must name its block type.
+ */
+using System;
+using System.Xml;
+using System.Xml.Linq;
+using ZusiMeterGaugesLib.Interfaces;
+
+namespace ZusiMeterGaugesLib.GaugeTemplates
+{
+    public class ComponentTemplate : GaugeTemplateBase
+    {
+        public ComponentTemplate(XNamespace ns, XElement x, float version)
+            : base(ns, x, version) { }
+
+        protected override void BeginSave(XmlWriter writer)
+            => writer.WriteStartElement("Component");
+
+        protected override IGauge CreateGauge()
+            => throw new InvalidOperationException($"A Component entry needs a type ({DisplayName}).");
+    }
+}

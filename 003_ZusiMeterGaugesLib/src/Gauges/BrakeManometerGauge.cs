@@ -1,0 +1,29 @@
+/*
+ * The fixed brake manometer: shows the brake cylinder pressure on the 0-12 bar manometer scale.
+ * Its compound selects nothing, so the gauge sets its source and scale itself.
+ */
+using System.ComponentModel;
+using System.Windows;
+using ZusiFahrpultLib;
+
+namespace ZusiMeterGaugesLib.Gauges
+{
+    [DisplayName("Bremsmanometer")]
+    public class BrakeManometerGauge : Gauge
+    {
+        static BrakeManometerGauge()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(BrakeManometerGauge),
+                new FrameworkPropertyMetadata(typeof(BrakeManometerGauge)));
+        }
+
+        public BrakeManometerGauge()
+        {
+            FtdID = ZFtdID.ZFBVBZ;
+            GaugeName = "Bremszylinder";
+            Maximum = 12;
+            TickFrequency = 1;
+            SmallTickFrequency = 0.2;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * The event delegates of the push button, the plus/minus knob and the notch switches.
+ */
+namespace ZusiMeterGaugesLib.Gauges;
+
+public delegate void PushedChangedEventHandler(object sender, PushedChangedEventArgs e);
+
+public delegate void PlusMinusKnobEventHandler(object sender, PlusMinusKnobEventArgs e);
+
+public delegate void SelectedNotchEventHandler(object sender, SelectedNotchEventArgs e);
