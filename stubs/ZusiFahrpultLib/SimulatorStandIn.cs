@@ -202,6 +202,7 @@ namespace ZusiFahrpultLib
                 ZFtdID.ZFZ_AMPERE_ANZEIGE_ANTRIEB or ZFtdID.STROMSUMME1 => (float)(600 * _traction),
                 ZFtdID.ZFZ_AMPERE_ANZEIGE_BREMSE => (float)(400 * electricBrake),
                 ZFtdID.Fahrpult01 => _doorsOpen ? 1f : 0f,
+                ZFtdID.Laufweg => _position,
                 ZFtdID.Zugverband_Erster_Triebwagen => _zugverband,
                 ZFtdID.ZF_BR_852_Fzg_Tueren => new Tueren { Seitenwahlschalter = _side, DoorSystem = DoorSystem.DRIVING_CAB },
                 ZFtdID.Sifa => new Sifa

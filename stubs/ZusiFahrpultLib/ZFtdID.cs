@@ -98,6 +98,7 @@ namespace ZusiFahrpultLib
         Zugmasse,
         Bremshundertstel,
         Zughöchstgeschwindigkeit,
+        Laufweg,
         // Vehicle-internal values: a run of consecutive ids from the first to the last.
         Fahrpult01_Fahrpult10_Int = 120,
         Fahrzeug91_Fahrzeug100_Int = 130

@@ -173,6 +173,8 @@ namespace ZusiMeterGaugesLib.Gauges
 
         protected override void OnIndicatorChanged(IndicatorType value)
         {
+            IndicatorColor = (System.Windows.Media.Brush)new Converter.NumToIndicatorColorConverter().Convert((int)value, typeof(System.Windows.Media.Brush), null, null);
+
             switch (value)
             {
                 case IndicatorType.TrackMaxSpeed:
