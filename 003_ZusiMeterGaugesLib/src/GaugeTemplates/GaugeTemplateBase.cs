@@ -209,7 +209,8 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
                     return;
                 }
 
-                pi = obj.GetType().GetProperty("Style");
+                // A digital compound hands the style on to its device through GaugeStyle.
+                pi = obj.GetType().GetProperty("GaugeStyle") ?? obj.GetType().GetProperty("Style");
                 if (pi != null) pi.SetValue(obj, style);
             }
         }

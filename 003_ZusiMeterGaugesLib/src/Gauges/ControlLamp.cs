@@ -86,7 +86,14 @@ public class ControlLamp : ContentControl, IGauge, IGaugeControl
         set { SetValue(FtdIDProperty, value); }
     }
 
-    public string GaugeName => GetGaugeName();
+    /// <summary>
+    /// The layout's name is the lamp's inscription
+    /// </summary>
+    public string GaugeName
+    {
+        get { return Content as string ?? GetGaugeName(); }
+        set { Content = value; }
+    }
 
     /// <summary>
     /// Whether the lamp shines at this moment
