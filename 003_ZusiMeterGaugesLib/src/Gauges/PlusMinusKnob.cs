@@ -232,6 +232,8 @@ public class PlusMinusKnob : Knob
             _startTimer = false;
             RightButtonDown();
         }
+        // No button is released after a wheel step, so the knob returns to the middle at once.
+        SelectedNotch = 1;
 
         // Marked handled even for a zero delta, so parent elements do not scroll.
         e.Handled = true;

@@ -302,9 +302,9 @@ public class SlideSwitch : Control
 
             for (int i = 0; i < nCount - 1; ++i)
             {
-                // The first n-1 notches sit at i/n of the width and the last at w - 20; e.g. width
-                // 202 and three labels give w 200 and positions 0, 66.7 and 180.
-                Notches.Add(i * w / nCount);
+                // The notches are spread evenly up to the last at w - 20, under the labels; e.g.
+                // width 202 and three labels give w 200 and positions 0, 90 and 180.
+                Notches.Add(i * (w - 20) / (nCount - 1));
             }
 
             Notches.Add(w - 20);
