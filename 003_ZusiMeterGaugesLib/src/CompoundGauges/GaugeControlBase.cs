@@ -110,8 +110,8 @@ namespace ZusiMeterGaugesLib.CompoundGauges
         }
 
         /// <summary>
-        /// Runs again each time a control template is applied. Device is reset to null when there
-        /// is no template or no part named "device".
+        /// Runs again each time a control template is applied. The device lives in the control's own
+        /// XAML, so Device is known from the first template pass on, before Loaded.
         /// </summary>
         public override void OnApplyTemplate()
         {
@@ -125,7 +125,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
                 if (template != null)
                     template.ApplyTemplate(this);
 
-                device = Template.FindName("device", this) as IGauge;
+                device = this.FindNamedChild("device") as IGauge;
                 if (device != null && template != null)
                     template.ApplyTemplate(device);
             }
