@@ -89,11 +89,8 @@ namespace ZusiFahrpultLib.ATC
 
         public AtcObject(AtcETCSSettings settings, AtcETCSRunningData runningData)
         {
-            Settings = settings;
             RunningData = runningData;
         }
-
-        public AtcETCSSettings Settings { get; private set; }
 
         /// <summary>
         /// An <see cref="AtcRunningData"/> or an <see cref="AtcETCSRunningData"/>.
@@ -105,9 +102,7 @@ namespace ZusiFahrpultLib.ATC
         /// </summary>
         public void Update(AtcObject other)
         {
-            Settings = other.Settings;
             RunningData = other.RunningData;
-            RaisePropertyChanged(nameof(Settings));
             RaisePropertyChanged(nameof(RunningData));
         }
     }

@@ -192,7 +192,7 @@ namespace ZusiFahrpultLib
             var moving = _speed > 0;
             return id switch
             {
-                ZFtdID.KM_GESCHWINDIGKEIT_KM_H or ZFtdID.FtdCockpitSpeed => (float)(_speed * 3.6),
+                ZFtdID.FtdCockpitSpeed => (float)(_speed * 3.6),
                 ZFtdID.ZF_BR_852_Fzg_V => _speed,
                 ZFtdID.STREC_MAX_GNT => 120f,
                 ZFtdID.ZF_SOLLWERT => _brake > 0 ? 0f : (float)(MaxSpeed * 3.6),
@@ -202,7 +202,7 @@ namespace ZusiFahrpultLib
                 ZFtdID.ZFZ_AMPERE_ANZEIGE_ANTRIEB or ZFtdID.STROMSUMME1 => (float)(600 * _traction),
                 ZFtdID.ZFZ_AMPERE_ANZEIGE_BREMSE => (float)(400 * electricBrake),
                 ZFtdID.Fahrpult01 => _doorsOpen ? 1f : 0f,
-                ZFtdID.Laufweg => _position,
+                ZFtdID.Laufweg or ZFtdID.KM_GESCHWINDIGKEIT_KM_H => _position,
                 ZFtdID.Zugverband_Erster_Triebwagen => _zugverband,
                 ZFtdID.ZF_BR_852_Fzg_Tueren => new Tueren { Seitenwahlschalter = _side, DoorSystem = DoorSystem.DRIVING_CAB },
                 ZFtdID.Sifa => new Sifa

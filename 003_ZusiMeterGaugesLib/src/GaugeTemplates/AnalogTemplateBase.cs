@@ -30,8 +30,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         {
             base.ApplyTemplate(obj);
             obj.SetPropertyValueIf("Indicator", _indicator, _indicator != IndicatorType.Off);
-            if (obj is IDialRange dr)
-                dr.SelectedMaximum = _selectedMaximum;
+            obj.SetPropertyValueIf("SelectedMaximum", _selectedMaximum, _selectedMaximum != 0);
             if (obj is Gauge g && _theme != GaugeTheme.None)
                 GaugeThemeManager.ApplyTheme_(g, _theme);
         }
@@ -39,8 +38,8 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         protected override void WriteAttributes(XmlWriter writer, IGaugeControl gc)
         {
             base.WriteAttributes(writer, gc);
-            if (gc is IDialRange dr)
-                writer.WriteAttributeIf(dr.SelectedMaximum != 0, "SelectedMaximum", dr.SelectedMaximum);
+            var selectedMaximum = gc.GetPropertyValue<uint>("SelectedMaximum");
+            writer.WriteAttributeIf(selectedMaximum != 0, "SelectedMaximum", selectedMaximum);
         }
     }
 }

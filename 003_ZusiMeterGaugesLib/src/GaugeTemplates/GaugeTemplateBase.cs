@@ -224,6 +224,8 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             writer.WriteAttribute("sizeY", _sizeY);
             writer.WriteAttributeStringIfNotEmpty("type", _typeName_);
             writer.WriteAttributeStringIfNotEmpty("Name", _gaugeName);
+            writer.WriteAttributeStringIfNotEmpty("displayGroup", _displayGroup);
+            writer.WriteAttributeStringIfNotEmpty("displayName", _displayName);
 
             WriteAttributes(writer, gc, _attributeNames1);
 

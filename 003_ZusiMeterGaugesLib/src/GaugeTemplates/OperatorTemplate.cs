@@ -119,6 +119,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             writer.WriteAttribute("sizeX", _sizeX);
             writer.WriteAttribute("sizeY", _sizeY);
             writer.WriteAttributeString("type", _typeName);
+            writer.WriteAttributeStringIfNotEmpty("displayName", _displayName);
             if (gc is RailRunner rr)
             {
                 // A volume of 0.5 is not written, and reading falls back to the control's own

@@ -29,12 +29,10 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
 
         protected override void BeginSave(XmlWriter writer) => writer.WriteStartElement("TextComponent");
 
-        /// <summary>
-        /// Only calls the base, so the style attribute is not saved for this element.
-        /// </summary>
         protected override void WriteAttributes(XmlWriter writer, IGaugeControl gc)
         {
             base.WriteAttributes(writer, gc);
+            writer.WriteAttributeIf((_gaugeStyle != ExtraGaugeStyle.Default), "style", _gaugeStyle);
         }
     }
 }
