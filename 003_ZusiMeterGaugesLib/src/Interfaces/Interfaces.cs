@@ -55,8 +55,6 @@ namespace ZusiMeterGaugesLib.Interfaces
 
         int SizeY { get; }
 
-        string DisplayName { get; }
-
         void ApplyTemplate(object obj);
 
         object GetGauge();
