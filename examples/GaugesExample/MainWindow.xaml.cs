@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Threading;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -62,6 +63,9 @@ namespace GaugesExample
 
             var background = root.Element(ns + "Background");
             _background = background != null ? new LayoutBackground(background) : new LayoutBackground();
+            // A layout without its own background starts from the user's default.
+            if (background == null)
+                _background.Initialize(BackgroundSettings.DefaultDialBackground);
             SetBinding(BackgroundProperty, new Binding(nameof(LayoutBackground.Background)) { Source = _background });
 
             foreach (var x in root.Elements())
@@ -124,12 +128,16 @@ namespace GaugesExample
         }
 
         /// <summary>
-        /// A changed setting may also change the ids a gauge needs.
+        /// A changed setting may also change the ids a gauge needs. Controls raise Dirty before the
+        /// change has reached their device, so the work waits below loading and binding.
         /// </summary>
         private void Control_Dirty(object sender, EventArgs e)
         {
-            _gauges.ForEach(Subscribe);
-            SaveLayout();
+            Dispatcher.InvokeAsync(() =>
+            {
+                _gauges.ForEach(Subscribe);
+                SaveLayout();
+            }, DispatcherPriority.Background);
         }
 
         private void Tueren_DoorButton(object sender, DoorButtonEventArgs e)

@@ -1,6 +1,3 @@
-/*
- * Which default backgrounds a settings change applies to; the flags combine.
- */
 using System;
 
 namespace ZusiMeterGaugesLib.Common

@@ -1,7 +1,3 @@
-/*
- * Resource keys of the extra styles a layout entry can ask for; GaugeTemplateBase.ApplyStyle finds
- * them by the name "{ExtraGaugeStyle}StyleKey".
- */
 using System.Windows;
 
 namespace ZusiMeterGaugesLib.Common

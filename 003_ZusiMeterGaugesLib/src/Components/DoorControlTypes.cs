@@ -1,7 +1,3 @@
-/*
- * Door command types: which door button was used, and the handlers of the door button and door
- * side switch events.
- */
 namespace ZusiMeterGaugesLib.Components
 {
     public enum DoorButtonType

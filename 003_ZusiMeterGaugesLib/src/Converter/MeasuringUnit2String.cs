@@ -1,7 +1,3 @@
-/*
- * Unit text of a measuring unit; '^' switches superscript and '\'' subscript on and off, as
- * UnitDisplay shows them.
- */
 using System;
 using System.Windows.Data;
 using ZusiMeterGaugesLib.Enumerations;

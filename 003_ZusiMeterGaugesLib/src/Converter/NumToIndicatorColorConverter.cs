@@ -1,6 +1,3 @@
-/*
- * Marker brush of an indicator, given the IndicatorType as a number.
- */
 using System;
 using System.Windows.Data;
 using System.Windows.Media;

@@ -1,7 +1,3 @@
-/*
- * Enumerations shared by the gauges, their templates and converters. Member names are stored in
- * layout files, and some orders are relied on as numbers (noted per type).
- */
 namespace ZusiMeterGaugesLib.Enumerations
 {
     public enum MeasuringUnit

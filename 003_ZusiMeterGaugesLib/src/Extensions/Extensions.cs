@@ -1,7 +1,3 @@
-/*
- * Extension methods for tick conversion, layout XML attributes and reflective property access.
- * XML values use the invariant text form of Solnetro.XmlEx, so what is written reads back.
- */
 using System;
 using System.Xml;
 using System.Xml.Linq;

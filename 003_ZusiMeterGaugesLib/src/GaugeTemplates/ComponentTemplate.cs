@@ -1,7 +1,3 @@
-/*
- * Template of a "Component" layout entry (a desk block). Blocks have no common default, so the
- * entry must name its block type.
- */
 using System;
 using System.Xml;
 using System.Xml.Linq;

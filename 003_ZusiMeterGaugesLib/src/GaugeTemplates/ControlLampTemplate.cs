@@ -1,7 +1,3 @@
-/*
- * Template of a "ControlLamp" layout entry; without a type it creates a ControlLamp. The lamp
- * colour is read, applied and saved by name.
- */
 using Solnetro;
 using System.Xml;
 using System.Xml.Linq;

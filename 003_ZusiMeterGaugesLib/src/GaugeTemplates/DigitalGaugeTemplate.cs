@@ -1,6 +1,3 @@
-/*
- * Template of a "DigitalGauge" layout entry; without a type it creates a DigitalGauge.
- */
 using System.Xml;
 using System.Xml.Linq;
 using ZusiMeterGaugesLib.DigitalGauges;

@@ -19,10 +19,12 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
     public abstract class LinearGaugeTemplate : AnalogTemplateBase
     {
         private readonly List<ZFtdID> _altIds = new List<ZFtdID>();
+        private readonly GaugeTheme _theme;
 
         public LinearGaugeTemplate(XNamespace ns, XElement x, float version)
             : base(ns, x, version)
         {
+            _theme = x.GetAttrEnum<GaugeTheme>("Theme", GaugeTheme.None);
             foreach (var item in x.Elements("AltID"))
             {
                 // Enum.Parse throws on an AltID text that is not a ZFtdID name, which stops
@@ -36,6 +38,8 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             if (obj is Gauge g)
             {
                 g.SetAdditionalIDs(_altIds);
+                if (_theme != GaugeTheme.None)
+                    GaugeThemeManager.ApplyTheme_(g, _theme);
             }
         }
 

@@ -1,8 +1,3 @@
-/*
- * The clock of the analog and the digital chronometer. It shows the simulator's time of day and
- * date. On the dial (0-12, one full turn) the needle is the hour hand and the indicator the minute
- * hand; the digital read-out shows Hours, Minutes and Seconds or the Date, as WatchDisplay says.
- */
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -11,6 +6,10 @@ using ZusiMeterGaugesLib.Enumerations;
 
 namespace ZusiMeterGaugesLib.Gauges
 {
+    /// <summary>
+    /// The clock of the analog and the digital chronometer: on the dial (0-12, one full turn) the
+    /// needle is the hour hand and the indicator the minute hand.
+    /// </summary>
     [DisplayName("Uhr")]
     public class ChronometerGauge : Gauge
     {

@@ -1,9 +1,3 @@
-/*
- * An indicator lamp. It is switched by On, which is set from a binding or, for a lamp placed in
- * the layout, from the simulator value of its FtdID (any value but 0 lights it). While Flashing is
- * set it blinks. A DependentLamp coupled to a blinking lamp shows the opposite phase, so the two
- * lamps flash alternately. IsLit is what the view shows; Content is the lamp's inscription.
- */
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

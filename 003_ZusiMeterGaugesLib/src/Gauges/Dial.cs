@@ -1,7 +1,3 @@
-/*
- * The base of the round, horizontal and vertical dials: holds the scale settings that the
- * subclasses draw in OnRender. Every setting redraws the dial when it changes.
- */
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

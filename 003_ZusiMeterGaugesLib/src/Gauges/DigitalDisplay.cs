@@ -1,8 +1,3 @@
-/*
- * The digital read-out of the tachometer. It shows its Value either as a speed in whole km/h or,
- * for a kilometre count given in metres, as kilometres with one decimal. Text holds the formatted
- * value for the view.
- */
 using System;
 using System.Globalization;
 using System.Windows;

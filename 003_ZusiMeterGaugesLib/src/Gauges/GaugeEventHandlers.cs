@@ -1,6 +1,3 @@
-/*
- * The event delegates of the push button, the plus/minus knob and the notch switches.
- */
 namespace ZusiMeterGaugesLib.Gauges;
 
 public delegate void PushedChangedEventHandler(object sender, PushedChangedEventArgs e);

@@ -1,7 +1,3 @@
-/*
- * A rotary switch with a list of notches. A left click turns it to the previous notch, a right
- * click to the next one; every change of the selected notch is reported by SelectedNotchChanged.
- */
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;

@@ -1,8 +1,3 @@
-/*
- * The base of the horizontal and vertical gauges. Their needle moves along the travel area
- * PART_Rect of the template, so needle and indicator are placed anew whenever that area changes
- * its size. An optional PART_PlusMinusKnob in the template steps the scale maximum.
- */
 using System.Windows;
 
 namespace ZusiMeterGaugesLib.Gauges;

@@ -1,9 +1,3 @@
-/*
- * The pressure gauge of the analog and the digital manometer. It listens to the pressures both
- * compounds can select (brake pipe, main reservoir, auxiliary reservoir, brake cylinder, time
- * reservoir and the brake pipe's set pressure, under the names each compound uses), so UpdateValue
- * can show a newly selected pressure at once.
- */
 using System.ComponentModel;
 using System.Windows;
 using ZusiFahrpultLib;
@@ -21,12 +15,6 @@ namespace ZusiMeterGaugesLib.Gauges
             , ZFtdID.ZFBVBZ
             , ZFtdID.ZFBVHLLSolldruck
             , ZFtdID.ZFBVZBDruck
-            , ZFtdID.HauptluftleitungDruck
-            , ZFtdID.HauptluftbehälterDruck
-            , ZFtdID.HilfsluftbehälterDruck
-            , ZFtdID.BremszylinderDruck
-            , ZFtdID.ZeitbehälterDruck
-            , ZFtdID.LuftsollHLL
         };
 
         static ManometerGauge()

@@ -58,19 +58,14 @@ namespace ZusiMeterGaugesLib.Gauges
             _idsChangeable = false;
             foreach (var fidvp in e.Values)
             {
-                if (fidvp.ID >= ZFtdID.Fahrpult01_Fahrpult10_Int && fidvp.ID <= ZFtdID.Fahrzeug91_Fahrzeug100_Int)
+                // A value that fails to convert is skipped, so that item keeps its previous
+                // value.
+                try
                 {
-                    // A value that fails to convert is skipped, so that item keeps its previous
-                    // value.
-                    try
-                    {
-                        // The offset from the first ID picks the item, so in-range IDs past the
-                        // tenth are ignored.
-                        var i = (short)(fidvp.ID - ZFtdID.Fahrpult01_Fahrpult10_Int);
-                        if (i >= 0 && i < _values.Count) _values[i].Value = fidvp.GetValue<float>() * ValueMultiplier;
-                    }
-                    catch { }
+                    // Each item shows the value of the ID it carries.
+                    _values.Where(vii => vii.FtdID == fidvp.ID).ForEach(vii => vii.Value = fidvp.GetValue<float>() * ValueMultiplier);
                 }
+                catch { }
             }
 
             return base.SetFtdData(e);
@@ -106,6 +101,8 @@ namespace ZusiMeterGaugesLib.Gauges
                     // The items receive consecutive IDs starting at the group's base ID.
                     ftdID = (ZFtdID)(ftdID + 1);
                 }
+                // The gauge asks for the IDs of the chosen group as well.
+                SetAdditionalIDs(_values.Select(vii => vii.FtdID));
             }
         }
 

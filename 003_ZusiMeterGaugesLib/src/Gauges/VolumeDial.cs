@@ -1,8 +1,3 @@
-/*
- * The volume knob of the sounded Sifa lamp: a push button (press toggles the test sound) that is
- * also turned with the mouse wheel to set a volume from 0 to 1. MarkerAngle is the turn of the
- * knob's marker for the view, from -135° at 0 to 135° at 1.
- */
 using System;
 using System.Windows;
 using System.Windows.Input;

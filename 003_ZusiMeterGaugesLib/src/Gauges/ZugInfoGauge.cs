@@ -1,7 +1,3 @@
-/*
- * The train information display. UpdateDisplay picks the page: train length, train mass, brake
- * percentage or the train's maximum speed. Each page shows the last value received for it at once.
- */
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -9,6 +5,10 @@ using ZusiFahrpultLib;
 
 namespace ZusiMeterGaugesLib.Gauges
 {
+    /// <summary>
+    /// UpdateDisplay picks the page: train length, train mass, brake percentage or the train's
+    /// maximum speed. Each page shows the last value received for it at once.
+    /// </summary>
     [DisplayName("Zuginfo")]
     public class ZugInfoGauge : Gauge
     {

@@ -1,7 +1,3 @@
-/*
- * Morse keyer: Send keys the appended text at BpM letters per minute, and Edge follows the key
- * (true while a dot or dash sounds), so that a display bound to it blinks the text.
- */
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,3 @@
-/*
- * Contracts between the gauges, the controls that host them in a layout, and the layout templates
- * that create, configure and save them.
- */
 using System;
 using System.Collections.Generic;
 using System.Xml;

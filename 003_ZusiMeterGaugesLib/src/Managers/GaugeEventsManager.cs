@@ -1,6 +1,3 @@
-/*
- * Routed events that gauges raise towards their host.
- */
 using System.Windows;
 
 namespace ZusiMeterGaugesLib.Managers

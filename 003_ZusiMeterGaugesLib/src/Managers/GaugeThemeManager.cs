@@ -1,7 +1,3 @@
-/*
- * Colour themes of the gauges: each theme is a background and foreground brush pair from the
- * GaugeThemeColors resources. The theme a gauge was given is kept in an attached property.
- */
 using System;
 using System.Windows;
 using System.Windows.Media;

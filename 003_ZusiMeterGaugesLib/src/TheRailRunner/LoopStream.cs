@@ -1,6 +1,3 @@
-/*
- * A wave stream that plays its source endlessly: at the end it starts the source again.
- */
 using NAudio.Wave;
 
 namespace ZusiMeterGaugesLib.TheRailRunner

@@ -1,7 +1,3 @@
-/*
- * Operator control created from a layout "Operator" entry; its volume is saved with the layout
- * and set again from it when the control is loaded.
- */
 using System.Windows;
 
 using ZusiFahrpultLib;

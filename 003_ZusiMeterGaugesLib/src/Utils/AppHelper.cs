@@ -1,9 +1,3 @@
-/*
- * Application helpers. BringZusiToFront hands the foreground, and with it the keyboard, back to
- * the simulator after a click on a gauge control. The simulator's process name comes from the
- * appSettings key "ZusiProcessName"; without it, or while the simulator is not running, nothing
- * happens.
- */
 using System;
 using System.Configuration;
 using System.Diagnostics;
@@ -11,6 +5,10 @@ using System.Runtime.InteropServices;
 
 namespace ZusiMeterGaugesLib.Utils
 {
+    /// <summary>
+    /// The simulator's process name comes from the appSettings key "ZusiProcessName"; without it,
+    /// or while the simulator is not running, BringZusiToFront does nothing.
+    /// </summary>
     public static class AppHelper
     {
         [DllImport("user32.dll")]
