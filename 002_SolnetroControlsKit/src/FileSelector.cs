@@ -576,17 +576,24 @@ namespace Solnetro.ControlsKit
                             {
                                 string extensions = filters[i + 1];
 
-                                // Only the first character is removed, and only once. "*.txt"
-                                // becomes ".txt" here and "txt" after the next check. A pattern
-                                // that starts with neither character is left as it is.
-                                if (extensions.StartsWith("*"))
+                                // Each ';'-separated pattern loses a leading '*' and then a
+                                // leading '.', once each: "*.doc;*.docx" becomes "doc;docx". A
+                                // pattern that starts with neither character is left as it is.
+                                string[] patterns = extensions.Split(';');
+                                for (int k = 0; k < patterns.Length; k++)
                                 {
-                                    extensions = extensions.Substring(1, extensions.Length - 1);
+                                    extensions = patterns[k];
+                                    if (extensions.StartsWith("*"))
+                                    {
+                                        extensions = extensions.Substring(1, extensions.Length - 1);
+                                    }
+                                    if (extensions.StartsWith("."))
+                                    {
+                                        extensions = extensions.Substring(1, extensions.Length - 1);
+                                    }
+                                    patterns[k] = extensions;
                                 }
-                                if (extensions.StartsWith("."))
-                                {
-                                    extensions = extensions.Substring(1, extensions.Length - 1);
-                                }
+                                extensions = String.Join(";", patterns);
 
                                 // Each remaining '.' is hidden as '|' before the string reaches
                                 // the filter constructor. For example, "tar.gz" is passed as

@@ -157,8 +157,9 @@ public class VersionEditor : Control
 			{
 				Major = (ushort)value.Major;
 				Minor = (ushort)value.Minor;
-				Build = (ushort)value.Build;
-				Revision = (ushort)value.Revision;
+				// A part the version lacks (-1) shows empty.
+				Build = value.Build < 0 ? null : (ushort)value.Build;
+				Revision = value.Revision < 0 ? null : (ushort)value.Revision;
 			}
 		}
 		finally

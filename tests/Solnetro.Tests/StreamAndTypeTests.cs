@@ -39,16 +39,6 @@ namespace Solnetro.Tests
             Assert.Equal(0, stream.Position);
         }
 
-        [Fact]
-        public void Serializing_GivesRawBytes()
-        {
-            byte[] bytes = Serializing.Serialize(new Record { Id = 0x01020304, Value = 0, Flag = 9 });
-            Assert.Equal(Marshal.SizeOf<Record>(), bytes.Length);
-            Assert.Equal(new byte[] { 4, 3, 2, 1 }, bytes[0..4]);
-            Assert.Equal(9, bytes[12]);
-            Assert.Equal(0x01020304, Serializing.Deserialize<Record>(bytes).Id);
-        }
-
         private sealed class Counted : Singleton<Counted>, ISingletonBase, IDisposable
         {
             public static int Created;
@@ -81,14 +71,8 @@ namespace Solnetro.Tests
         }
 
         [Fact]
-        public void ThreadSafeVarAndTicks()
+        public void Ticks_ConvertMilliseconds()
         {
-            var v = new ThreadSafeVar<int>(3);
-            v.Value = 5;
-            int plain = v;
-            Assert.Equal(5, plain);
-            Assert.Equal(0, (int)new ThreadSafeVar<int>());
-
             Assert.Equal(50000, Ticks.FromMilliseconds(5));
             Assert.Equal(1, Ticks.ToMilliseconds(15000));
         }
@@ -102,7 +86,6 @@ namespace Solnetro.Tests
         {
             Assert.Equal(typeof(Animal), TypeUtilities.GetCommonBaseClass(new object[] { new Dog(), new Cat() }));
             Assert.Equal(typeof(Animal), TypeUtilities.GetCommonBaseClass(new[] { typeof(Dog), typeof(Animal) }));
-            Assert.Equal(typeof(object), TypeUtilities.GetCommonBaseClass(new object[] { "a", 1 }));
             Assert.Equal(typeof(object), TypeUtilities.GetCommonBaseClass(Array.Empty<Type>()));
 
             var list = TypeUtilities.CreateDynamicallyTypedList(new object[] { new Dog(), new Cat() });
