@@ -44,6 +44,7 @@ namespace GaugesExample
         private readonly SimulatorStandIn _simulator = new SimulatorStandIn();
         private readonly List<IGauge> _gauges = new List<IGauge>();
         private LayoutBackground _background;
+        private bool _savePending;
 
         public MainWindow()
         {
@@ -62,10 +63,14 @@ namespace GaugesExample
             var version = float.Parse(root.Attribute("version").Value, CultureInfo.InvariantCulture);
 
             var background = root.Element(ns + "Background");
-            _background = background != null ? new LayoutBackground(background) : new LayoutBackground();
-            // A layout without its own background starts from the user's default.
-            if (background == null)
+            if (background != null)
+                _background = new LayoutBackground(background);
+            else
+            {
+                // A layout without its own background starts from the user's default.
+                _background = new LayoutBackground();
                 _background.Initialize(BackgroundSettings.DefaultDialBackground);
+            }
             SetBinding(BackgroundProperty, new Binding(nameof(LayoutBackground.Background)) { Source = _background });
 
             foreach (var x in root.Elements())
@@ -129,12 +134,17 @@ namespace GaugesExample
 
         /// <summary>
         /// A changed setting may also change the ids a gauge needs. Controls raise Dirty before the
-        /// change has reached their device, so the work waits below loading and binding.
+        /// change has reached their device, so the work waits below loading and binding, done once
+        /// for all the Dirty events raised until then.
         /// </summary>
         private void Control_Dirty(object sender, EventArgs e)
         {
+            if (_savePending)
+                return;
+            _savePending = true;
             Dispatcher.InvokeAsync(() =>
             {
+                _savePending = false;
                 _gauges.ForEach(Subscribe);
                 SaveLayout();
             }, DispatcherPriority.Background);
