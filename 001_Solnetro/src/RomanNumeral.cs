@@ -358,7 +358,9 @@ namespace Solnetro
                         double l = x - Math.Truncate(x);
                         if (l == 0)
                         {
-                            bool bOk = true;
+                            // Only the unit one fifth of the five-type value folds: 500 and four
+                            // 1s (504) stay as they are.
+                            bool bOk = roms[i] == 5 * roms[i + 1];
                             uint test = roms[i + 1];
                             for (int j = i + 2; j < i + 5; j++)
                             {
@@ -521,9 +523,9 @@ namespace Solnetro
                 double v = (double)value;
                 double lg = Math.Log10(v);
                 uint x = (uint)Math.Exp(Math.Log(10) * Math.Floor(lg));
-                uint y = x * 5;
+                ulong y = x * 5UL;
 
-                return value >= y ? y : x;
+                return value >= y ? (uint)y : x;
             }
 
             foreach (uint v in _romValues)
@@ -726,12 +728,12 @@ namespace Solnetro
         /// </summary>
         public static bool operator ==(RomanNumeral r1, RomanNumeral r2)
         {
-            return r1._value == r2._value;
+            return r1?._value == r2?._value;
         }
 
         public static bool operator !=(RomanNumeral r1, RomanNumeral r2)
         {
-            return r1._value != r2._value;
+            return r1?._value != r2?._value;
         }
     }
 }

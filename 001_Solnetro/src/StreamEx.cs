@@ -51,7 +51,7 @@ namespace Solnetro
             {
                 int len = Marshal.SizeOf<T>();
                 byte[] buffer = new byte[len];
-                stream.Read(buffer, 0, len);
+                stream.ReadExactly(buffer, 0, len);
                 return Serializing.Deserialize<T>(buffer);
             }
             catch (Exception e)

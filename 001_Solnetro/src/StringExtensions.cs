@@ -209,7 +209,7 @@ namespace Solnetro
         public static string Unquote(this string s, string quote = "\"")
         {
             // Removes exactly one character from each end, whatever the length of quote.
-            return (s.StartsWith(quote) && s.EndsWith(quote)) ? s[1..^1] : s;
+            return (s.Length > 1 && s.StartsWith(quote) && s.EndsWith(quote)) ? s[1..^1] : s;
         }
     }
 }

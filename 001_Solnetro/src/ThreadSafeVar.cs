@@ -37,7 +37,7 @@ namespace Solnetro
 
         public static implicit operator T(ThreadSafeVar<T> obj)
         {
-            return obj._value;
+            return obj.Value;
         }
     }
 }

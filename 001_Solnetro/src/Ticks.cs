@@ -1,6 +1,6 @@
 /*
- * Converts between milliseconds and TimeSpan ticks, at 10,000 ticks per millisecond, returning int
- * results.
+ * Converts between milliseconds and TimeSpan ticks, at 10,000 ticks per millisecond: ticks as long,
+ * milliseconds as int.
  */
 using System;
 
@@ -15,10 +15,10 @@ namespace Solnetro
         /// </summary>
         /// <param name="millseconds">Time in milliseconds.</param>
         /// <returns>Time in ticks.</returns>
-        public static int FromMilliseconds(int millseconds)
+        public static long FromMilliseconds(int millseconds)
         {
-            // The product is computed as a long and then cast to int: 5 ms gives 50000 ticks.
-            return (int)(millseconds * TimeSpan.TicksPerMillisecond);
+            // The product is computed as a long: 5 ms gives 50000 ticks.
+            return millseconds * TimeSpan.TicksPerMillisecond;
         }
 
         /// <summary>

@@ -41,6 +41,7 @@ namespace Solnetro.Tests
         [Theory]
         [InlineData(1944u, RomanNumeralOptions.None, "MDCCCCXXXXIIII")]
         [InlineData(1944u, RomanNumeralOptions.SubtractNotation, "MCMXLIV")]
+        [InlineData(504u, RomanNumeralOptions.SubtractNotation, "DIV")]
         [InlineData(2000u, RomanNumeralOptions.ApostrophusNotation, "CIↃCIↃ")]
         [InlineData(5000u, RomanNumeralOptions.None, "IↃↃ")]
         [InlineData(5000u, RomanNumeralOptions.AllowCompactApostrophus, "ↁ")]
@@ -71,6 +72,8 @@ namespace Solnetro.Tests
             Assert.True(a.Equals(b));
             Assert.Equal(a.GetHashCode(), b.GetHashCode());
             Assert.True(a != RomanNumeral.Parse("V"));
+            Assert.False(a == null);
+            Assert.True(a != null);
             Assert.False(a.Equals("IV"));
         }
 

@@ -33,6 +33,9 @@ namespace Solnetro.Tests
             Assert.Equal((7, 2.5, (byte)1), (first.Id, first.Value, first.Flag));
             Assert.Equal((-3, -1e10, (byte)255), (second.Id, second.Value, second.Flag));
             Assert.Equal(default(Record), stream.ReadStruct<Record>());
+            using var cut = new MemoryStream(stream.ToArray(), 0, 20);
+            cut.ReadStruct<Record>();
+            Assert.Equal(default(Record), cut.ReadStruct<Record>());
 
             stream.Reset();
             Assert.Equal(0, stream.Length);
@@ -74,6 +77,7 @@ namespace Solnetro.Tests
         public void Ticks_ConvertMilliseconds()
         {
             Assert.Equal(50000, Ticks.FromMilliseconds(5));
+            Assert.Equal(3_000_000_000L, Ticks.FromMilliseconds(300_000));
             Assert.Equal(1, Ticks.ToMilliseconds(15000));
         }
 

@@ -26,6 +26,7 @@ namespace Solnetro.Tests
             Assert.Equal("a", "a".QuoteIf(false));
             Assert.Equal("x", "\"x\"".Unquote());
             Assert.Equal("\"x", "\"x".Unquote());
+            Assert.Equal("\"", "\"".Unquote());
         }
 
         [Fact]

@@ -8,7 +8,7 @@ namespace ZusiMeterGaugesLib.Extensions
 {
     public static class IntEx
     {
-        public static int MillisecondsToTicks(this int milliseconds) => Ticks.FromMilliseconds(milliseconds);
+        public static long MillisecondsToTicks(this int milliseconds) => Ticks.FromMilliseconds(milliseconds);
     }
 
     public static class XElementEx
