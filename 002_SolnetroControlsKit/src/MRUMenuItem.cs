@@ -94,10 +94,6 @@ namespace Solnetro.ControlsKit
 
         public void Add(string value)
         {
-            // Once the menu holds MaxEntries items, Add returns at once. In that case it neither
-            // adds a new path nor moves an existing one.
-            if (Items.Count >= MaxEntries) return;
-
             MenuItem mi = FindItem(value);
             if (mi != null)
             {
@@ -112,6 +108,13 @@ namespace Solnetro.ControlsKit
             }
             else
             {
+                // A new path on a full menu goes to the top, and the last entries make room for it.
+                bool full = Items.Count >= MaxEntries;
+                while (Items.Count >= MaxEntries)
+                {
+                    Items.RemoveAt(Items.Count - 1);
+                }
+
                 string shorten;
                 // Paths are shortened for display at a limit of 64 characters. The tooltip with
                 // the full path is set only when shortening took place.
@@ -126,7 +129,14 @@ namespace Solnetro.ControlsKit
                 {
                     mi.ToolTip = value;
                 }
-                Items.Add(mi);
+                if (full)
+                {
+                    Items.Insert(0, mi);
+                }
+                else
+                {
+                    Items.Add(mi);
+                }
             }
         }
 
