@@ -104,9 +104,9 @@ namespace ZusiMeterGaugesLib.Common
         internal BackgroundSetting(string serialized)
         {
             // The expected form is "Mode,value", e.g. "Color,#FF102030". A string without a comma
-            // throws IndexOutOfRangeException, and an unknown mode makes Enum.Parse throw. A comma
-            // inside a file name cuts off the rest.
-            string[] parts = serialized.Split(',');
+            // throws IndexOutOfRangeException, and an unknown mode makes Enum.Parse throw. Only the
+            // first comma splits, so a file name keeps its own commas.
+            string[] parts = serialized.Split(',', 2);
             _defaultBackgroundMode = (BackgroundMode)Enum.Parse(typeof(BackgroundMode), parts[0], ignoreCase: true);
             _value = parts[1];
             if (_value.StartsWith("#"))

@@ -144,7 +144,11 @@ public class LayoutBackground : DependencyObject
     {
         _color = bs.Color;
         _filename = bs.Filename;
+        // The brush is built once below, also when the mode stays the same.
+        _locked = true;
         BackgroundMode = bs.BackgroundMode;
+        _locked = false;
+        UpdateBrush();
     }
     public void Initialize(XElement x)
     {

@@ -257,8 +257,8 @@ namespace ZusiMeterGaugesLib.Components
 				LmFlashG = allFlash;
 				LmFlashS = allFlash;
 				LmFlashStoer = allFlash;
-				// The only lamp that follows the fault path. Every other lamp follows allFlash.
-				LmFlashUe = onlyUeFlash;
+				// The only lamp that also follows the fault path. Every other lamp follows allFlash.
+				LmFlashUe = onlyUeFlash || allFlash;
 				LmFlashV40 = allFlash;
 			}
 		}

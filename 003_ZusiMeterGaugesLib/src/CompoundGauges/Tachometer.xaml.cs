@@ -19,8 +19,8 @@ namespace ZusiMeterGaugesLib.CompoundGauges
     public partial class Tachometer : UserControl, IGaugeControl, IDialRange
     {
         /// <summary>
-        /// Fixed scale maxima, stepped through by the plus/minus knob. SelectedMaximum is an index
-        /// into this array.
+        /// Default scale maxima. The plus/minus knob steps through Maxima, and SelectedMaximum is an
+        /// index into it.
         /// </summary>
         private static readonly double[] _maxima = [ 100.0, 120.0, 140.0, 160.0, 200.0, 250.0, 300.0 ];
 
@@ -115,13 +115,13 @@ namespace ZusiMeterGaugesLib.CompoundGauges
 
             if (e.Upwards)
             {
-                // Stops at the last entry, so at 300 an upward tick changes only the overflow
-                // state.
-                if (SelectedMaximum < _maxima.Length - 1)
+                // Stops at the last entry of Maxima, so there an upward tick changes only the
+                // overflow state.
+                if (SelectedMaximum < Maxima.Count - 1)
                 {
                     // Assigning SelectedMaximum also sets device.Maximum in the change callback;
                     // this line then sets the same value again.
-                    device.Maximum = _maxima[++SelectedMaximum];
+                    device.Maximum = Maxima[(int)++SelectedMaximum];
                 }
             }
             else
@@ -130,7 +130,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
                 // prevents it.
                 if (SelectedMaximum != 0u)
                 {
-                    device.Maximum = _maxima[--SelectedMaximum];
+                    device.Maximum = Maxima[(int)--SelectedMaximum];
                 }
             }
         }
@@ -149,12 +149,12 @@ namespace ZusiMeterGaugesLib.CompoundGauges
             }
 
             double maximum = device.Maximum;
-            if (maximum != _maxima[SelectedMaximum])
+            if (maximum != Maxima[(int)SelectedMaximum])
             {
                 bool found = false;
-                for (int i = 0; i < _maxima.Length; i++)
+                for (int i = 0; i < Maxima.Count; i++)
                 {
-                    if (_maxima[i] == maximum)
+                    if (Maxima[i] == maximum)
                     {
                         SelectedMaximum = (uint)i;
                         found = true;
@@ -162,11 +162,12 @@ namespace ZusiMeterGaugesLib.CompoundGauges
                     }
                 }
 
-                // A maximum that is not in the table falls back to the first entry.
-                // SelectedMaximum is not changed here.
+                // A maximum that is not in the list falls back to the first entry, and so does
+                // the index.
                 if (!found)
                 {
-                    device.Maximum = _maxima[0];
+                    SelectedMaximum = 0;
+                    device.Maximum = Maxima[0];
                 }
             }
         }
@@ -223,9 +224,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
         private void OnSelectedMaximumChanged(uint value)
         {
             OnDirty();
-            // Indexes the fixed array, not Maxima, so the two must be at least as long as each
-            // other.
-            device.Maximum = _maxima[value];
+            device.Maximum = Maxima[(int)value];
         }
     }
 

@@ -142,11 +142,14 @@ public class DigitalGauge : Gauge
      {
           // Below |1000| the reading moves to N, otherwise to kN. The DialScale checks let each
           // direction run only while the other unit is active, so repeated data in the same range
-          // changes nothing.
+          // changes nothing but drop a switch still pending from the hold-off.
           if ( Math.Abs( Value ) < 1000.0 )
           {
                if ( !( DialScale == 1000.0 ) )
+               {
+                    _pendingAction = null;
                     return;
+               }
 
                if ( _unitSwitchEnabled )
                {
@@ -162,7 +165,10 @@ public class DigitalGauge : Gauge
           else
           {
                if ( !( DialScale == 1.0 ) )
+               {
+                    _pendingAction = null;
                     return;
+               }
 
                if ( _unitSwitchEnabled )
                {

@@ -152,8 +152,9 @@ namespace ZusiMeterGaugesLib.Gauges {
 				percent = (value - min) / (Maximum - min);
 			}
 			// Clamping keeps the needle inside the scale when the value lies outside the range of
-			// its state, and for Neutral, where percent stays 0.
-			percent = Math.Max(0, Math.Min(1, percent));
+			// its state, and for Neutral, where percent stays 0. A state with a single notch
+			// divides 0 by 0, and that counts as 0 too.
+			percent = double.IsNaN(percent) ? 0 : Math.Max(0, Math.Min(1, percent));
 			// 27 pixels of the width are kept free at the ends and the needle starts 4.5 pixels
 			// in; both must match the template layout.
 			return (ActualWidth - 27) * percent + 4.5;
@@ -169,9 +170,9 @@ namespace ZusiMeterGaugesLib.Gauges {
 			base.OnMaximumChanged(value);
 			if (State == DriveLeverState.SettingMaximum) {
 				ValueString = value.ToString();
-                // Pulls Neutral back within the new notch count. Coercion of Neutral alone would
-                // not re-run when only Maximum changes.
-                if(Neutral > Maximum) Neutral = Maximum;
+                // Pulls Neutral back below the new notch count, so one driving notch remains.
+                // Coercion of Neutral alone would not re-run when only Maximum changes.
+                if(Neutral > Maximum - 1) Neutral = Maximum - 1;
 			}
 		} // OnMaximumChanged
 

@@ -20,6 +20,7 @@ namespace ZusiMeterGaugesLib.Gauges
     {
         Dial _dial;
         bool _bakHasDigitalDisplay;
+        bool _bakHasOverflowLED;
 
         public static readonly DependencyProperty ClassicStyleProperty = DependencyProperty.Register("ClassicStyle", typeof(bool), typeof(Gauge), new PropertyMetadata(false, OnClassicStyleChanged));
         public static readonly DependencyProperty ExtraProperty = DependencyProperty.Register("Extra", typeof(double), typeof(Gauge), new PropertyMetadata(0.0));
@@ -507,7 +508,13 @@ namespace ZusiMeterGaugesLib.Gauges
             base.OnApplyTemplate();
             if (Template != null)
             {
+                // A ClassicStyle set before the first template found no dial; it is applied now.
+                bool missedClassicStyle = _dial == null && ClassicStyle;
                 _dial = Template.FindName("PART_Dial", this) as Dial;
+                if (missedClassicStyle)
+                {
+                    OnClassicStyleChanged(true);
+                }
             }
 
             // The gauge template is optional. Without one, only the control template applies.
@@ -540,8 +547,9 @@ namespace ZusiMeterGaugesLib.Gauges
         }
 
         /// <summary>
-        /// _dial is found in OnApplyTemplate. If ClassicStyle changes before the template has been
-        /// applied, or the part is not a RoundDial, nothing is applied and Dirty is not raised.
+        /// _dial is found in OnApplyTemplate. If ClassicStyle is set before the template has been
+        /// applied, OnApplyTemplate applies it then. If the part is not a RoundDial, nothing is
+        /// applied and Dirty is not raised.
         /// </summary>
         private void OnClassicStyleChanged(bool value)
         {
@@ -577,7 +585,7 @@ namespace ZusiMeterGaugesLib.Gauges
             // 100, Value becomes 100.
             if (Value > value)
             {
-                Value = value;
+                SetCurrentValue(ValueProperty, value);
             }
             else
             {
@@ -586,7 +594,7 @@ namespace ZusiMeterGaugesLib.Gauges
 
             if (IndicatorValue > value)
             {
-                IndicatorValue = value;
+                SetCurrentValue(IndicatorValueProperty, value);
             }
             else
             {
@@ -607,7 +615,7 @@ namespace ZusiMeterGaugesLib.Gauges
         {
             if (Value < value)
             {
-                Value = value;
+                SetCurrentValue(ValueProperty, value);
             }
             else
             {
@@ -616,7 +624,7 @@ namespace ZusiMeterGaugesLib.Gauges
 
             if (IndicatorValue < value)
             {
-                IndicatorValue = value;
+                SetCurrentValue(IndicatorValueProperty, value);
             }
             else
             {
@@ -701,11 +709,12 @@ namespace ZusiMeterGaugesLib.Gauges
                 // overwritten here.
                 GaugeThemeManager.ApplyTheme_(this, GaugeTheme.WhiteOnBlack);
 
-                // The digital display setting is saved before it is forced off, so that
-                // ApplyDefaultStyle can restore it. The property callback fires only on a real
-                // change, so setting ClassicStyle to true twice does not overwrite the saved
-                // value.
+                // The digital display and overflow LED settings are saved before they are forced
+                // off, so that ApplyDefaultStyle can restore them. The property callback fires only
+                // on a real change, so setting ClassicStyle to true twice does not overwrite the
+                // saved values.
                 _bakHasDigitalDisplay = HasDigitalDisplay;
+                _bakHasOverflowLED = HasOverflowLED;
                 HasDigitalDisplay = false;
                 HasOverflowLED = false;
 
@@ -739,6 +748,7 @@ namespace ZusiMeterGaugesLib.Gauges
                 GaugeThemeManager.ApplyTheme_(this, GaugeThemeManager.GetDefaultTheme(this));
 
                 HasDigitalDisplay = _bakHasDigitalDisplay;
+                HasOverflowLED = _bakHasOverflowLED;
 
                 // Default
                 Padding = new Thickness(40.0);

@@ -12,8 +12,7 @@ namespace ZusiMeterGaugesLib.Gauges
 
         static Inscription()
         {
-            // The owner type is given as Gauge, not Inscription.
-            AutoAdjustProperty = DependencyProperty.Register("AutoAdjust", typeof(bool), typeof(Gauge), new PropertyMetadata(true, OnAutoAdjustChanged));
+            AutoAdjustProperty = DependencyProperty.Register("AutoAdjust", typeof(bool), typeof(Inscription), new PropertyMetadata(true, OnAutoAdjustChanged));
 
             TextProperty.AddOwner(typeof(Inscription), new FrameworkPropertyMetadata(OnTextChanged));
         }
@@ -42,11 +41,17 @@ namespace ZusiMeterGaugesLib.Gauges
                 FormattedText text = new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
 
                 // Text that overflows the box gets tight line spacing, equal to the font size, so
-                // more lines fit.
+                // more lines fit. Text that fits, now that the box has its size, gets the default
+                // spacing back.
                 if (text.Width > ActualWidth || text.Height > ActualHeight)
                 {
                     LineHeight = FontSize;
                     LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                }
+                else
+                {
+                    LineHeight = double.NaN;
+                    LineStackingStrategy = LineStackingStrategy.MaxHeight;
                 }
             }
         }
@@ -79,11 +84,17 @@ namespace ZusiMeterGaugesLib.Gauges
                 FormattedText formattedText = new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
 
                 // ActualWidth and ActualHeight are 0 before layout, so at that point any non-empty
-                // text counts as overflowing.
+                // text counts as overflowing; the Loaded check tests it again. Text that fits gets
+                // the default spacing.
                 if (formattedText.Width > ActualWidth || formattedText.Height > ActualHeight)
                 {
                     LineHeight = FontSize;
                     LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                }
+                else
+                {
+                    LineHeight = double.NaN;
+                    LineStackingStrategy = LineStackingStrategy.MaxHeight;
                 }
             }
             else

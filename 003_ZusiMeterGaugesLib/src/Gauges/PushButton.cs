@@ -118,6 +118,7 @@ public class PushButton : ContentControl
     private void PushButton_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
     {
         // The property is updated before the event, so handlers reading Pushed see the new state.
+        ReleaseMouseCapture();
         Pushed = false;
         OnPushedChanged(false);
     }
@@ -129,6 +130,8 @@ public class PushButton : ContentControl
     /// <param name="e">EventArgs of the event</param>
     private void PushButton_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
     {
+        // The capture brings the release here also when the pointer has left the button.
+        CaptureMouse();
         Pushed = true;
         OnPushedChanged(true);
     }

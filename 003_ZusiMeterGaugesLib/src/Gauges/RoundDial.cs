@@ -235,8 +235,8 @@ public class RoundDial : Dial
             angleStep = Math2D.Radians((_dial.EndAngle - _dial.StartAngle) * delta);
             angleStepMax = _end + (angleStep * 0.1);
 
-            // Draw ticks and labels
-            for (a = _start; a < angleStepMax; a += angleStep)
+            // Draw ticks and labels. As with the small ticks, a zero frequency draws none.
+            for (a = _start; _dial.TickFrequency != 0 && a < angleStepMax; a += angleStep)
             {
                 DrawTick(dc, a, _pen);
 
@@ -246,14 +246,14 @@ public class RoundDial : Dial
                     // Labels go on every LabelingFrequency-th tick counted from the first; zero or
                     // below draws none. i still counts a suppressed first tick, so the pattern
                     // does not shift. Whole-number steps are printed through an int cast, which
-                    // truncates toward zero; fractional steps get one decimal in the current
-                    // culture.
+                    // truncates toward zero; fractional steps, such as 1.5, get one decimal in the
+                    // current culture.
                     if (_dial.LabelingFrequency > 0 && i % _dial.LabelingFrequency == 0)
                     {
                         // For values that in effect would be 0 we do not want to have problems with rounding
                         // because of "-0"-values, so if the tick frequency is below 1, engineer values that differ
                         // +/- from 0.
-                        if (tickStart == 0 || tickFrequency >= 1)
+                        if (tickStart == 0 || tickFrequency % 1 == 0)
                             DrawTickLabel(dc, (int)tickStart, a);
                         else
                             DrawTickLabel(dc, tickStart, a);

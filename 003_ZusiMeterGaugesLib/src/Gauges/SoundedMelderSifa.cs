@@ -76,8 +76,10 @@ public class SoundedMelderSifa : ControlLamp
             {
                 _sifaReader = new WaveFileReader(_sifaPath);
             }
-            catch
+            catch (Exception e)
             {
+                // Without the reader the lamp stays silent; the cause is logged.
+                _log.Error(e.Message);
             }
         }
 
