@@ -42,9 +42,8 @@ namespace Solnetro
             private readonly string _numeral;
             private int _position = 0;
             private string _current;
-            private object __current { get => _current; }
             public string Current { get => _current; }
-            object System.Collections.IEnumerator.Current { get => __current; }
+            object System.Collections.IEnumerator.Current { get => _current; }
 
             public NumeralHelper(string numeral)
             {
@@ -520,8 +519,7 @@ namespace Solnetro
         {
             if (value >= 5000)
             {
-                double v = (double)value;
-                double lg = Math.Log10(v);
+                double lg = Math.Log10(value);
                 uint x = (uint)Math.Exp(Math.Log(10) * Math.Floor(lg));
                 ulong y = x * 5UL;
 
@@ -544,7 +542,7 @@ namespace Solnetro
         private string GetNumeral(uint value)
         {
             // If d = value / 500; d = 10 ^ lg == (100 * n / 500) for Ↄ[I]
-            double v = (double)value / 500.0;
+            double v = value / 500.0;
             double lg = Math.Log10(v);
             double x = lg - Math.Truncate(lg);
             if (x == 0)

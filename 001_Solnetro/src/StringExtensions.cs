@@ -122,12 +122,12 @@ namespace Solnetro
 
         public static bool StartsWithLetter(this string s)
         {
-            return !string.IsNullOrEmpty(s) && s.Length > 0 && char.IsLetter(s, 0);
+            return !string.IsNullOrEmpty(s) && char.IsLetter(s, 0);
         }
 
         public static bool StartsWithNumber(this string s)
         {
-            return !string.IsNullOrEmpty(s) && s.Length > 0 && char.IsNumber(s, 0);
+            return !string.IsNullOrEmpty(s) && char.IsNumber(s, 0);
         }
 
         public static string StripPostfix(this string s, string postfix)
@@ -155,8 +155,7 @@ namespace Solnetro
                 sb.Append(_base36Chars[(int)(value % 36)]);
                 value /= 36;
             } while (value > 0);
-            var temp = sb.ToString().ToCharArray().Reverse();
-            return new string(temp.ToArray());
+            return new string(sb.ToString().Reverse().ToArray());
         }
 
         /// <summary>

@@ -4,8 +4,6 @@
  */
 using System;
 
-using log4net;
-
 namespace Solnetro
 {
     public static class Ticks
@@ -13,12 +11,12 @@ namespace Solnetro
         /// <summary>
         /// Converts milliseconds into ticks.
         /// </summary>
-        /// <param name="millseconds">Time in milliseconds.</param>
+        /// <param name="milliseconds">Time in milliseconds.</param>
         /// <returns>Time in ticks.</returns>
-        public static long FromMilliseconds(int millseconds)
+        public static long FromMilliseconds(int milliseconds)
         {
             // The product is computed as a long: 5 ms gives 50000 ticks.
-            return millseconds * TimeSpan.TicksPerMillisecond;
+            return milliseconds * TimeSpan.TicksPerMillisecond;
         }
 
         /// <summary>
