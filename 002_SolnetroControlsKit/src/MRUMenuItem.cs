@@ -182,11 +182,11 @@ namespace Solnetro.ControlsKit
         /// Compares against each child's CommandParameter without regard to case. Returns null when
         /// nothing matches.
         /// </summary>
-        private MenuItem FindItem(string predicate)
+        private MenuItem FindItem(string path)
         {
             foreach (MenuItem mi in Items)
             {
-                if (string.Compare(mi.CommandParameter as string, predicate, true) == 0)
+                if (string.Compare(mi.CommandParameter as string, path, true) == 0)
                 {
                     return mi;
                 }

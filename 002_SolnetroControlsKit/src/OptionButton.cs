@@ -5,7 +5,6 @@
  * unchecked gives Left, and when it is false the two are swapped. The on text, off text and
  * operator brush are only stored here, for the style to use.
  */
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls.Primitives;

@@ -33,9 +33,9 @@ public static class TreeViewEx
 		// Because && binds tighter than ||, a parent is skipped if it is not a T, or if it is a T
 		// that the filter rejects. The walk then recurses upward and returns null once a parent is
 		// null at the root.
-		if (parent is not T findedParent || filter is not null && !filter(findedParent))
+		if (parent is not T foundParent || filter is not null && !filter(foundParent))
 			return parent is not null ? ParentOfType<T>(parent, filter) : null;
-		return findedParent;
+		return foundParent;
 	}
 
 	/// <summary>Returns whether the active edit mode of the element.</summary>
