@@ -17,10 +17,10 @@ public partial class DigitalAccelerometer
         value >>= 1;
         // The index is clamped to 5 but the switch uses the unclamped value, so raw 13 halves to
         // 6, selects ID 5 and keeps the previous label and unit.
-        uint id = Math.Min(value, 5);
+        uint index = Math.Min(value, 5);
 
         ZFtdID ftdId;
-        device.FtdID = ftdId = device.GetAdditionalIDs().ElementAt((int)id);
+        device.FtdID = ftdId = device.GetAdditionalIDs().ElementAt((int)index);
 
         switch (value)
         {

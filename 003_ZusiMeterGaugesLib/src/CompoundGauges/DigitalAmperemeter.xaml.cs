@@ -13,9 +13,9 @@ public partial class DigitalAmperemeter
         ZFtdID id;
         // The index uses the raw value clamped to 3, but the labels use value >> 1, so raw 5
         // selects ID 3 and leaves the label unchanged.
-        uint functional = Math.Min(value, 3u);
+        uint index = Math.Min(value, 3u);
 
-        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)functional);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)index);
 
         switch (value >> 1)
         {

@@ -9,16 +9,16 @@ public partial class DigitalDynamometer
 {
     public DigitalDynamometer() => InitializeComponent();
 
-    protected override void UpdateDevice(uint selectedNotch)
+    protected override void UpdateDevice(uint value)
     {
         // The clamp keeps the index within 0 to 8, so raw 9 selects ID 8 with the autopilot label,
         // while raw 10 also selects ID 8 but matches no case and keeps the previous label.
-        uint functional = Math.Min(selectedNotch, 8);
+        uint index = Math.Min(value, 8);
 
         ZFtdID id;
-        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)functional);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)index);
 
-        switch (selectedNotch >> 1)
+        switch (value >> 1)
         {
             case 0: // Zugkraft Gesamt
                 device.GaugeName = "Zugkraft Gesamt";

@@ -43,7 +43,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
         {
             this.InitializeComponent();
             _timerSettings = new DispatcherTimer();
-            _timerSettings.Interval = new TimeSpan((long)_settingsInterval.MillisecondsToTicks());
+            _timerSettings.Interval = new TimeSpan(_settingsInterval.MillisecondsToTicks());
             _timerSettings.Tick += this.TimerSettings_Timeout;
 
             this.MouseWheel += this.DigitalFahrschalter_MouseWheel;

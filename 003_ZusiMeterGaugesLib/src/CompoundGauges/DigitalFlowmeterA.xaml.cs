@@ -12,10 +12,10 @@ public partial class DigitalFlowmeterA
     {
         // The index clamps at 5 while the labels use value >> 1 for raw 0 to 5, so raw 7 selects
         // ID 5 but leaves the label unchanged.
-        uint functional = Math.Min(value, 5);
+        uint index = Math.Min(value, 5);
 
         ZFtdID id;
-        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)functional);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)index);
 
         switch (value >> 1)
         {

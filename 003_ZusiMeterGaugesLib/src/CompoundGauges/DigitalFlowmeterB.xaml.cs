@@ -13,10 +13,10 @@ public partial class DigitalFlowmeterB
         value >>= 1;
         // Raw 0 and 1 pick ID 0 (Fbv), and 2 and 3 pick ID 1 (Zbv); raw 4 and above also pick ID 1
         // but keep the previous label.
-        uint functional = Math.Min(value, 1);
+        uint index = Math.Min(value, 1);
 
         ZFtdID id;
-        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)functional);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int)index);
 
         switch (value)
         {

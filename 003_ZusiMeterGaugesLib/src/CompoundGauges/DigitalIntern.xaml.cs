@@ -68,8 +68,7 @@ namespace ZusiMeterGaugesLib.CompoundGauges
         {
             // The incoming value is halved by dropping its lowest bit before use, so 10 and 11
             // both select internal ID 5.
-            uint realvalue = value >> 1;
-            device.SetupInternalID(realvalue);
+            device.SetupInternalID(value >> 1);
         }
     }
 }

@@ -18,7 +18,7 @@ public partial class FlowmeterB {
     /// Zbv.
     /// </summary>
     protected override void UpdateDevice(uint value) {
-        var raw = (ZFtdID) 0;
+        var id = (ZFtdID) 0;
 
         // Reset overflow error
         device.ClearOverflow();
@@ -28,18 +28,18 @@ public partial class FlowmeterB {
 
         switch (value) {
             case 0:     // Fbv
-                raw = device.FtdID = ZFtdID.ZFBVLuftstromFBV;
+                id = device.FtdID = ZFtdID.ZFBVLuftstromFBV;
                 device.GaugeName = "Luftstrom Fbv";
                 break;
             case 1:     // Zbv
-                raw = device.FtdID = ZFtdID.ZFBVLuftstromZBV;
+                id = device.FtdID = ZFtdID.ZFBVLuftstromZBV;
                 device.GaugeName = "Luftstrom Zbv";
                 break;
         }   // select
 
-        // Unknown selectors leave raw at 0, so nothing is updated.
-        if (raw is not 0) {
-            device.UpdateValue(raw);
+        // Unknown selectors leave id at 0, so nothing is updated.
+        if (id is not 0) {
+            device.UpdateValue(id);
         }
     }
 }

@@ -18,15 +18,14 @@ public partial class Gyrometer {
     /// 0–50 scale.
     /// </summary>
     protected override void UpdateDevice(uint value) {
-        // This cast is overwritten below; ElementAt throws unless at least two additional IDs
-        // exist.
-        var raw = (ZFtdID) value;
+        // ElementAt below throws unless at least two additional IDs exist.
+        ZFtdID id;
 
         // Clear overflow error
         device.ClearOverflow();
 
         // Extract the lowest bit identifying the FTD ID
-        device.FtdID = raw = device.GetAdditionalIDs().ElementAt((int) value & 0x01);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int) value & 0x01);
         // Shift one bit to get the relevant content
         value >>= 1;
 
@@ -48,8 +47,8 @@ public partial class Gyrometer {
                 break;
         }   // select
 
-        if (raw is not 0) {
-            device.UpdateValue(raw);
+        if (id is not 0) {
+            device.UpdateValue(id);
         }
     }
 }

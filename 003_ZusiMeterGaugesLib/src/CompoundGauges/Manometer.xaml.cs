@@ -20,7 +20,7 @@ public partial class Manometer {
     /// Bit 0 is ignored; value &gt;&gt; 1 selects one of seven readings, e.g. input 7 gives BZ Kp.
     /// </summary>
     protected override void UpdateDevice(uint value) {
-        var raw = (ZFtdID) 0;
+        var id = (ZFtdID) 0;
 
         // Reset overflow error
         device.ClearOverflow();
@@ -33,7 +33,7 @@ public partial class Manometer {
             // Every case sets the same full set of properties, so switching readings never leaves
             // settings behind from the previous one.
             case 0:     // HLL
-                raw = device.FtdID = ZFtdID.ZFBVHLL;
+                id = device.FtdID = ZFtdID.ZFBVHLL;
                 device.DialStartAngle = -135;
                 device.DialEndAngle = 135;
                 device.GaugeName = "HLL";
@@ -44,7 +44,7 @@ public partial class Manometer {
                 device.HasPassepartout = false;
                 break;
             case 1:     // HBL
-                raw = device.FtdID = ZFtdID.ZFBVHBL;
+                id = device.FtdID = ZFtdID.ZFBVHBL;
                 device.DialStartAngle = -135;
                 device.DialEndAngle = 135;
                 device.GaugeName = "HBL";
@@ -55,7 +55,7 @@ public partial class Manometer {
                 device.HasPassepartout = false;
                 break;
             case 2:     // HL SBH
-                raw = device.FtdID = ZFtdID.ZFBVHLSBH;
+                id = device.FtdID = ZFtdID.ZFBVHLSBH;
                 device.DialStartAngle = -135;
                 device.DialEndAngle = 135;
                 device.GaugeName = "Hilfsluft behälter";
@@ -68,7 +68,7 @@ public partial class Manometer {
             // Kp and Profi read the same brake cylinder ID and differ only in the dial: a narrower
             // 156° arc, a 0–4 range with finer 0.1 ticks and a passepartout.
             case 3:     // BZ Kp
-                raw = device.FtdID = ZFtdID.ZFBVBZ;
+                id = device.FtdID = ZFtdID.ZFBVBZ;
                 device.DialStartAngle = -78;
                 device.DialEndAngle = 78;
                 device.GaugeName = "Bremszylinder";
@@ -80,7 +80,7 @@ public partial class Manometer {
                 break;
             // Profi shows the brake cylinder on the standard 270° dial up to 12.
             case 4:     // BZ Profi
-                raw = device.FtdID = ZFtdID.ZFBVBZ;
+                id = device.FtdID = ZFtdID.ZFBVBZ;
                 device.DialStartAngle = -135;
                 device.DialEndAngle = 135;
                 device.GaugeName = "Bremszylinder";
@@ -91,7 +91,7 @@ public partial class Manometer {
                 device.HasPassepartout = false;
                 break;
             case 5:   // HLL-Solldruck
-                raw = device.FtdID = ZFtdID.ZFBVHLLSolldruck;
+                id = device.FtdID = ZFtdID.ZFBVHLLSolldruck;
                 device.DialStartAngle = -135;
                 device.DialEndAngle = 135;
                 device.GaugeName = "Solldruck HLL";
@@ -103,7 +103,7 @@ public partial class Manometer {
                 break;
             // The time reservoir uses the narrow 156° dial, scaled 0–2 in 0.2 steps.
             case 6:     // ZB
-                raw = device.FtdID = ZFtdID.ZFBVZBDruck;
+                id = device.FtdID = ZFtdID.ZFBVZBDruck;
                 device.DialStartAngle = -78;
                 device.DialEndAngle = 78;
                 device.GaugeName = "Zeitbehälter";
@@ -115,10 +115,10 @@ public partial class Manometer {
                 break;
         }   // select
 
-        // Selectors above 6 leave raw at 0, so the dial keeps its last settings and ID and is not
+        // Selectors above 6 leave id at 0, so the dial keeps its last settings and ID and is not
         // updated.
-        if (raw is not 0) {
-            device.UpdateValue(raw);
+        if (id is not 0) {
+            device.UpdateValue(id);
         }
     }
 

@@ -13,15 +13,15 @@ public partial class Torquemeter {
     }
 
     protected override void UpdateDevice(uint value) {
-        var raw = (ZFtdID) value;
+        ZFtdID id;
 
         // Reset overflow error
         device.ClearOverflow();
 
         // The whole unshifted value indexes the additional IDs, and ElementAt throws if it is out
         // of range.
-        device.FtdID = raw = device.GetAdditionalIDs().ElementAt((int) value);
+        device.FtdID = id = device.GetAdditionalIDs().ElementAt((int) value);
 
-        device.UpdateValue(raw);
+        device.UpdateValue(id);
     }
 }

@@ -72,11 +72,11 @@ public class DigitalGauge : Gauge
 
      public override bool SetFtdData( FtdDataReceivedEventArgs e )
      {
-          bool flag = base.SetFtdData( e );
+          bool additionalUpdated = base.SetFtdData( e );
           // _switchUnit stays null until Unit has been Kraft or Kraftx1000, so other gauges never
           // switch units.
           _switchUnit?.Invoke();
-          return flag;
+          return additionalUpdated;
      }
 
      private void DigitalGauge_MouseLeftButtonDown( object sender, MouseButtonEventArgs e )

@@ -133,8 +133,8 @@ public class DigitalNextStopGauge : Gauge
           // IsAlert follows _morse.Edge, so each _morse.Send drives IsAlert.
           BindingOperations.SetBinding( this, IsAlertProperty, binding );
 
-          const string foldname = "ZusiDisplay\\Rahmenansagen";
-          string filename = Zusi.InfrastructureDataPath + foldname + "\\Gong.ogg";
+          const string folderName = "ZusiDisplay\\Rahmenansagen";
+          string filename = Zusi.InfrastructureDataPath + folderName + "\\Gong.ogg";
           // The gong is read into memory once. A missing or unreadable file leaves _gongBuffer
           // null, and Gong then does nothing.
           if ( File.Exists( filename ) )
@@ -151,7 +151,7 @@ public class DigitalNextStopGauge : Gauge
           }
 
           _volTestTimer          =  new DispatcherTimer();
-          _volTestTimer.Interval =  new TimeSpan( (long) _interval.MillisecondsToTicks() );
+          _volTestTimer.Interval =  new TimeSpan( _interval.MillisecondsToTicks() );
           _volTestTimer.Tick     += VolTestTimer_Tick;
 
           Loaded += ( _, _ ) => _loaded = true;
@@ -237,10 +237,10 @@ public class DigitalNextStopGauge : Gauge
      private void EvaluateZugverband( Zugverband zug )
      {
           // Half of the summed vehicle lengths. An unchanged value skips the recomputation.
-          float f = zug.Fahrzeuge.Sum( f => f.Length ) / 2f;
-          if ( f == _halfTrainLength ) return;
+          float halfLength = zug.Fahrzeuge.Sum( fahrzeug => fahrzeug.Length ) / 2f;
+          if ( halfLength == _halfTrainLength ) return;
           
-          _halfTrainLength = f;
+          _halfTrainLength = halfLength;
           ObtainNextStop();
      }
 

@@ -39,7 +39,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             {
                 g.SetAdditionalIDs(_altIds);
                 if (_theme != GaugeTheme.None)
-                    GaugeThemeManager.ApplyTheme_(g, _theme);
+                    GaugeThemeManager.ApplyTheme(g, _theme);
             }
         }
 

@@ -37,7 +37,7 @@ namespace ZusiMeterGaugesLib.Gauges {
 		/// <summary>
 		/// Schlüssel des Textes im Mittelfeld
 		/// </summary>
-		private static readonly DependencyPropertyKey _keyValueString = DependencyProperty.RegisterReadOnly("ValueString", typeof(string), typeof(FahrschalterGauge), new PropertyMetadata((PropertyChangedCallback)null));
+		private static readonly DependencyPropertyKey _keyValueString = DependencyProperty.RegisterReadOnly("ValueString", typeof(string), typeof(FahrschalterGauge), new PropertyMetadata(null));
 
 		/// <summary>
 		/// Text im Mittelfeld der Anzeige

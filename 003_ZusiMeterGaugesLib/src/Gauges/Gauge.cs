@@ -459,7 +459,7 @@ namespace ZusiMeterGaugesLib.Gauges
         /// </summary>
         public virtual bool SetFtdData(FtdDataReceivedEventArgs e)
         {
-            var add = false;
+            var additionalUpdated = false;
             foreach (var pair in e.Values)
             {
                 if (pair.ID == FtdID)
@@ -476,10 +476,10 @@ namespace ZusiMeterGaugesLib.Gauges
                 if (_additionalIDs.ContainsKey(pair.ID))
                 {
                     _additionalIDs[pair.ID] = pair.GetValue<float>() * ValueMultiplier;
-                    add = true;
+                    additionalUpdated = true;
                 }
             }
-            return add;
+            return additionalUpdated;
         }
 
         public virtual void SetProgData(ProgDataReceivedEventArgs e) { }
@@ -707,7 +707,7 @@ namespace ZusiMeterGaugesLib.Gauges
                 // The theme is applied first, and the needle, tick and label settings below come
                 // after it. Any value the theme also sets for those properties is therefore
                 // overwritten here.
-                GaugeThemeManager.ApplyTheme_(this, GaugeTheme.WhiteOnBlack);
+                GaugeThemeManager.ApplyTheme(this, GaugeTheme.WhiteOnBlack);
 
                 // The digital display and overflow LED settings are saved before they are forced
                 // off, so that ApplyDefaultStyle can restore them. The property callback fires only
@@ -745,7 +745,7 @@ namespace ZusiMeterGaugesLib.Gauges
                 // GaugeNameMargin and UnitDisplayMargin (Top, 55 above, 20 below). Otherwise
                 // switching back would not give the same look as a gauge that never used the
                 // classic style.
-                GaugeThemeManager.ApplyTheme_(this, GaugeThemeManager.GetDefaultTheme(this));
+                GaugeThemeManager.ApplyTheme(this, GaugeThemeManager.GetDefaultTheme(this));
 
                 HasDigitalDisplay = _bakHasDigitalDisplay;
                 HasOverflowLED = _bakHasOverflowLED;

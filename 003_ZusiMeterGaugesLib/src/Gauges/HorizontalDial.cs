@@ -57,8 +57,8 @@ public class HorizontalDial : Dial
                     }
                 }
 
-                double labelValue = _dial.TickFrequency / _dial.Scale;
-                double labelDist = _dial.Minimum / _dial.Scale;
+                double labelStep = _dial.TickFrequency / _dial.Scale;
+                double labelValue = _dial.Minimum / _dial.Scale;
                 int labelIndex = 0;
 
                 FormattedText formattedText;
@@ -82,19 +82,19 @@ public class HorizontalDial : Dial
                     {
                         // Whole-number steps and the zero label print without decimals; fractional
                         // steps print one decimal, e.g. 0.5.
-                        if (labelDist == 0.0 || labelValue >= 1.0)
+                        if (labelValue == 0.0 || labelStep >= 1.0)
                         {
-                            formattedText = new FormattedText(labelDist.ToString(), CultureInfo.CurrentCulture, FlowDirection.LeftToRight, _typeface, _dial.FontSize, _dial.Foreground, VisualTreeHelper.GetDpi(_dial).PixelsPerDip);
+                            formattedText = new FormattedText(labelValue.ToString(), CultureInfo.CurrentCulture, FlowDirection.LeftToRight, _typeface, _dial.FontSize, _dial.Foreground, VisualTreeHelper.GetDpi(_dial).PixelsPerDip);
                         }
                         else
                         {
-                            formattedText = new FormattedText(labelDist.ToString("N1"), CultureInfo.CurrentCulture, FlowDirection.LeftToRight, _typeface, _dial.FontSize, _dial.Foreground, VisualTreeHelper.GetDpi(_dial).PixelsPerDip);
+                            formattedText = new FormattedText(labelValue.ToString("N1"), CultureInfo.CurrentCulture, FlowDirection.LeftToRight, _typeface, _dial.FontSize, _dial.Foreground, VisualTreeHelper.GetDpi(_dial).PixelsPerDip);
                         }
 
                         _dc.DrawText(formattedText, new Point(x - formattedText.Width * 0.5, _dial.InscriptionOffset));
                     }
 
-                    labelDist += labelValue;
+                    labelValue += labelStep;
                     ++labelIndex;
                 }
 

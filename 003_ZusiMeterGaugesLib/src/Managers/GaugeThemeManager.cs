@@ -18,7 +18,7 @@ namespace ZusiMeterGaugesLib.Managers
         /// <summary>
         /// Assigns the very brush instances that GetBackground and GetForeground return.
         /// </summary>
-        public static void ApplyTheme_(Gauge gauge, GaugeTheme theme)
+        public static void ApplyTheme(Gauge gauge, GaugeTheme theme)
         {
             gauge.Background = GetBackground(theme);
             gauge.Foreground = GetForeground(theme);
