@@ -38,12 +38,12 @@ namespace ZusiMeterGaugesLib.Gauges
             if (!string.IsNullOrEmpty(base.Text))
             {
                 Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeights.Normal, FontStretch);
-                FormattedText text = new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
+                FormattedText formattedText = new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
 
                 // Text that overflows the box gets tight line spacing, equal to the font size, so
                 // more lines fit. Text that fits, now that the box has its size, gets the default
                 // spacing back.
-                if (text.Width > ActualWidth || text.Height > ActualHeight)
+                if (formattedText.Width > ActualWidth || formattedText.Height > ActualHeight)
                 {
                     LineHeight = FontSize;
                     LineStackingStrategy = LineStackingStrategy.BlockLineHeight;

@@ -111,10 +111,10 @@ public class RoundDial : Dial
         private double _y;
         private double _w;
         private double _h;
-        private double _we;
-        private double _he;
-        private double _w3;
-        private double _h3;
+        private double _tickEndRadiusX;
+        private double _tickEndRadiusY;
+        private double _labelRadiusX;
+        private double _labelRadiusY;
         #endregion
 
         #region Construction and Initialization
@@ -172,30 +172,30 @@ public class RoundDial : Dial
             {
                 // Labels sit 18 units outside the rim or 31 inside it, on the same side as the
                 // ticks.
-                _w3 = _w + 18;
-                _h3 = _h + 18;
+                _labelRadiusX = _w + 18;
+                _labelRadiusY = _h + 18;
             }
             else
             {
-                _w3 = _w - 31;
-                _h3 = _h - 31;
+                _labelRadiusX = _w - 31;
+                _labelRadiusY = _h - 31;
             }
 
             // Draw small ticks
-            double a, angleStep, angleStepMax, tickValue, delta;
+            double a, angleStep, angleLimit, tickValue, delta;
             // A zero frequency would give a zero angle step and the loop would never end.
             if (_dial.SmallTickFrequency != 0)
             {
                 // Calculate radius endpoint
                 if (_dial.LabelPosition == LabelPosition.Outside)
                 {
-                    _we = _w + _dial.SmallTickLength;
-                    _he = _h + _dial.SmallTickLength;
+                    _tickEndRadiusX = _w + _dial.SmallTickLength;
+                    _tickEndRadiusY = _h + _dial.SmallTickLength;
                 }
                 else
                 {
-                    _we = _w - _dial.SmallTickLength;
-                    _he = _h - _dial.SmallTickLength;
+                    _tickEndRadiusX = _w - _dial.SmallTickLength;
+                    _tickEndRadiusY = _h - _dial.SmallTickLength;
                 }
 
                 // Fraction of the value range per small tick; e.g. range 0–100 with frequency 5
@@ -204,9 +204,9 @@ public class RoundDial : Dial
                 angleStep = Math2D.Radians((_dial.EndAngle - _dial.StartAngle) * delta);
                 // The extra tenth of a step lets the tick at exactly _end be drawn despite
                 // rounding in the repeated additions.
-                angleStepMax = _end + (angleStep * 0.1);
+                angleLimit = _end + (angleStep * 0.1);
 
-                for (a = _start; a < angleStepMax; a += angleStep)
+                for (a = _start; a < angleLimit; a += angleStep)
                     DrawTick(dc, a, _smallPen);
             }
 
@@ -214,29 +214,29 @@ public class RoundDial : Dial
             var tickFrequency = _dial.TickFrequency / _dial.Scale;
             // Labels are in scaled units: with Minimum 0, TickFrequency 20 and Scale 10 they read
             // 0, 2, 4 and so on.
-            var tickStart = _dial.Minimum / _dial.Scale;
+            var labelValue = _dial.Minimum / _dial.Scale;
             int i = 0;
 
             // Calculate radius endpoint
             if (_dial.LabelPosition == LabelPosition.Outside)
             {
-                _we = _w + _dial.TickLength;
-                _he = _h + _dial.TickLength;
+                _tickEndRadiusX = _w + _dial.TickLength;
+                _tickEndRadiusY = _h + _dial.TickLength;
             }
             else
             {
-                _we = _w - _dial.TickLength;
-                _he = _h - _dial.TickLength;
+                _tickEndRadiusX = _w - _dial.TickLength;
+                _tickEndRadiusY = _h - _dial.TickLength;
             }
 
             // Same step calculation as for the small ticks; e.g. range 0–200 with TickFrequency 20
             // gives 27° per tick.
             delta = _dial.TickFrequency / (_dial.Maximum - _dial.Minimum);
             angleStep = Math2D.Radians((_dial.EndAngle - _dial.StartAngle) * delta);
-            angleStepMax = _end + (angleStep * 0.1);
+            angleLimit = _end + (angleStep * 0.1);
 
             // Draw ticks and labels. As with the small ticks, a zero frequency draws none.
-            for (a = _start; _dial.TickFrequency != 0 && a < angleStepMax; a += angleStep)
+            for (a = _start; _dial.TickFrequency != 0 && a < angleLimit; a += angleStep)
             {
                 DrawTick(dc, a, _pen);
 
@@ -253,14 +253,14 @@ public class RoundDial : Dial
                         // For values that in effect would be 0 we do not want to have problems with rounding
                         // because of "-0"-values, so if the tick frequency is below 1, engineer values that differ
                         // +/- from 0.
-                        if (tickStart == 0 || tickFrequency % 1 == 0)
-                            DrawTickLabel(dc, (int)tickStart, a);
+                        if (labelValue == 0 || tickFrequency % 1 == 0)
+                            DrawTickLabel(dc, (int)labelValue, a);
                         else
-                            DrawTickLabel(dc, tickStart, a);
+                            DrawTickLabel(dc, labelValue, a);
                     }
                 }
 
-                tickStart += tickFrequency;
+                labelValue += tickFrequency;
                 i++;
             }
 
@@ -287,12 +287,12 @@ public class RoundDial : Dial
         {
             double x = Math.Cos(angle);
             double y = Math.Sin(angle);
-            // The inner point is on the rim and the outer one uses _we/_he, so ticks point outward
-            // or inward depending on LabelPosition.
+            // The inner point is on the rim and the outer one uses the tick end radii, so ticks
+            // point outward or inward depending on LabelPosition.
             double x1 = _x + (x * _w);
             double y1 = _y + (y * _h);
-            double x2 = _x + (x * _we);
-            double y2 = _y + (y * _he);
+            double x2 = _x + (x * _tickEndRadiusX);
+            double y2 = _y + (y * _tickEndRadiusY);
 
             dc.DrawLine(pen, new Point(x1, y1), new Point(x2, y2));
         }
@@ -337,8 +337,8 @@ public class RoundDial : Dial
                 _dial.FontSize,
                 _dial.Foreground,
                 VisualTreeHelper.GetDpi(_dial).PixelsPerDip);
-            double x3 = _x + (x * _w3);
-            double y3 = _y + (y * _h3);
+            double x3 = _x + (x * _labelRadiusX);
+            double y3 = _y + (y * _labelRadiusY);
             // Centres the text horizontally on the label point and lifts it by 0.8 of its ink
             // height.
             dc.DrawText(formattedText, new Point(x3 - (formattedText.Width * 0.5), y3 - (formattedText.Extent * 0.8)));

@@ -10,9 +10,9 @@ namespace ZusiMeterGaugesLib.Gauges
 	{
 		public int SelectedNotch { get; private set; }
 
-		public SelectedNotchEventArgs(int sel)
+		public SelectedNotchEventArgs(int selectedNotch)
 		{
-			SelectedNotch = sel;
+			SelectedNotch = selectedNotch;
 		}
 	}
 }

@@ -103,7 +103,7 @@ public class SlideSwitch : Control
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
         SelectedNotchProperty = DependencyProperty.Register(nameof(SelectedNotch), typeof(uint),
             typeof(SlideSwitch),
-            new FrameworkPropertyMetadata((uint)0u, FrameworkPropertyMetadataOptions.AffectsRender,
+            new FrameworkPropertyMetadata(0u, FrameworkPropertyMetadataOptions.AffectsRender,
                 OnSelectedNotchChanged));
 
         // Override default Style
@@ -182,9 +182,8 @@ public class SlideSwitch : Control
         // Labels are spread from x 12 to ActualWidth - 10; e.g. width 222 with three labels gives
         // a step of 100 and centres at 12, 112 and 212. A single label uses the divisor 1.
         double step = (ActualWidth - 22) / Math.Max(1, Labels.Count - 1);
-        // Enum value 0 draws the labels from the top edge, every other value from the vertical
-        // middle.
-        double y = ((int)LabelPlacement == 0) ? 0 : ActualHeight * 0.5;
+        // Top draws the labels from the top edge, every other value from the vertical middle.
+        double y = (LabelPlacement == LabelPlacement.Top) ? 0 : ActualHeight * 0.5;
         double x = 12;
 
         for (int i = 0; i < Labels.Count; i++)

@@ -101,7 +101,7 @@ namespace ZusiMeterGaugesLib.Gauges
             StringBuilder sb = new StringBuilder();
 
             bool isSuperScript = false;
-            bool isSmallCaps = false;
+            bool isSubScript = false;
 
             foreach (var ch in input)
             {
@@ -117,9 +117,8 @@ namespace ZusiMeterGaugesLib.Gauges
                         {
                             run.Typography.Variants = FontVariants.Superscript;
                         }
-                        else if (isSmallCaps)
+                        else if (isSubScript)
                         {
-                            // The flag is named small caps, but these runs are drawn as subscript.
                             run.Typography.Variants = FontVariants.Subscript;
                         }
                         runs.Add(run);
@@ -127,7 +126,7 @@ namespace ZusiMeterGaugesLib.Gauges
                     }
 
                     if (ch == '^') isSuperScript = !isSuperScript;
-                    if (ch == '\'') isSmallCaps = !isSmallCaps;
+                    if (ch == '\'') isSubScript = !isSubScript;
                 }
                 else
                 {
@@ -144,7 +143,7 @@ namespace ZusiMeterGaugesLib.Gauges
                 {
                     run.Typography.Variants = FontVariants.Superscript;
                 }
-                else if (isSmallCaps)
+                else if (isSubScript)
                 {
                     run.Typography.Variants = FontVariants.Subscript;
                 }

@@ -43,7 +43,7 @@ namespace ZusiMeterGaugesLib.Gauges
             FtdID = _values[0].FtdID;
             // The first item supplies the main FtdID, and the other nine items are registered as
             // additional IDs.
-            SetAdditionalIDs(_values.Cast<VehicleInternItem>().Where(vii => vii.FtdID != FtdID).Select(vii => vii.FtdID).ToArray());
+            SetAdditionalIDs(_values.Where(vii => vii.FtdID != FtdID).Select(vii => vii.FtdID).ToArray());
         }
 
         /// <summary>
@@ -56,14 +56,14 @@ namespace ZusiMeterGaugesLib.Gauges
         {
             // Once data has arrived, SetupInternalID no longer changes captions or IDs.
             _idsChangeable = false;
-            foreach (var fidvp in e.Values)
+            foreach (var pair in e.Values)
             {
                 // A value that fails to convert is skipped, so that item keeps its previous
                 // value.
                 try
                 {
                     // Each item shows the value of the ID it carries.
-                    _values.Where(vii => vii.FtdID == fidvp.ID).ForEach(vii => vii.Value = fidvp.GetValue<float>() * ValueMultiplier);
+                    _values.Where(vii => vii.FtdID == pair.ID).ForEach(vii => vii.Value = pair.GetValue<float>() * ValueMultiplier);
                 }
                 catch { }
             }
@@ -99,7 +99,7 @@ namespace ZusiMeterGaugesLib.Gauges
                     _values[i].Caption = $"{value:D2}";
                     _values[i].FtdID = ftdID;
                     // The items receive consecutive IDs starting at the group's base ID.
-                    ftdID = (ZFtdID)(ftdID + 1);
+                    ftdID++;
                 }
                 // The gauge asks for the IDs of the chosen group as well.
                 SetAdditionalIDs(_values.Select(vii => vii.FtdID));

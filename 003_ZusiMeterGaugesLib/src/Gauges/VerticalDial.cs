@@ -37,15 +37,13 @@ public class VerticalDial : Dial
 
             double relativeTickFrequency;
             double relativeHeight;
-            double startPos;
+            double tickStep;
 
             double widthMax = _dial.ActualWidth - 1;        //< Halbe Strichbreite abziehen
             double widthShort;
 
             double heightMax;
-            double heightStart;
-            double heightEnd;
-            const double heightIncrement = 13;
+            const double scaleTop = 13;
 
             var pen = new Pen(_dial.Foreground, _dial.StrokeThickness);
             var penThin = new Pen(_dial.Foreground, 1.0);
@@ -62,11 +60,11 @@ public class VerticalDial : Dial
             {
                 // Share of the full range taken by one small tick, e.g. 5 / (100 - 0) = 0.05.
                 relativeHeight = _dial.SmallTickFrequency / (_dial.Maximum - _dial.Minimum);
-                // Pixel step between ticks: the usable height from heightIncrement to heightMax
+                // Pixel step between ticks: the usable height from scaleTop to heightMax
                 // times that share.
-                startPos = (heightMax - heightIncrement) * relativeHeight;
+                tickStep = (heightMax - scaleTop) * relativeHeight;
                 widthShort = widthMax - _dial.SmallTickLength;
-                for (double pos = heightIncrement + startPos; pos < heightMax; pos += startPos)
+                for (double pos = scaleTop + tickStep; pos < heightMax; pos += tickStep)
                 {
                     _dc.DrawLine(penThin, new(widthMax, pos), new(widthShort, pos));
                 }
@@ -84,16 +82,16 @@ public class VerticalDial : Dial
             int labelCounter = 0;
 
             relativeHeight = _dial.TickFrequency / (_dial.Maximum - _dial.Minimum);
-            startPos = (heightMax - heightIncrement) * relativeHeight;
+            tickStep = (heightMax - scaleTop) * relativeHeight;
             // A zero or negative step would never end the loop below, so drawing stops here.
-            if (startPos <= 0)
+            if (tickStep <= 0)
                 return;
 
             // Half a step of slack lets the last tick land on heightMax despite rounding in the
             // additions.
-            double endPos = heightMax + startPos * 0.5;
+            double endPos = heightMax + tickStep * 0.5;
             widthShort = widthMax - _dial.TickLength;
-            for (double pos = heightIncrement; pos < endPos; pos += startPos)
+            for (double pos = scaleTop; pos < endPos; pos += tickStep)
             {
                 _dc.DrawLine(pen, new(widthMax, pos), new(widthShort, pos));
 
@@ -120,7 +118,7 @@ public class VerticalDial : Dial
 
             // End lines are 2 px longer than normal ticks to mark the ends of the scale.
             widthShort = widthMax - _dial.TickLength - 2;
-            _dc.DrawLine(pen, new(widthMax, heightIncrement), new(widthShort, heightIncrement));
+            _dc.DrawLine(pen, new(widthMax, scaleTop), new(widthShort, scaleTop));
             _dc.DrawLine(pen, new(widthMax, heightMax), new(widthShort, heightMax));
         }
     }
