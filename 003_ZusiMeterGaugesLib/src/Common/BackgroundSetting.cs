@@ -5,9 +5,6 @@ using System.Configuration;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Media;
-using static System.Windows.FrameworkElement;
-using static System.Windows.WindowState;
-using SWM = System.Windows.Media;
 
 namespace ZusiMeterGaugesLib.Common
 {
@@ -24,11 +21,11 @@ namespace ZusiMeterGaugesLib.Common
         /// or a missing application throws at that point. SetVintageBackground can later replace
         /// this brush.
         /// </summary>
-        static Brush _theBackground = (Brush)Application.Current.FindResource(GaugeColors.TileBrushKey);
+        static Brush _defaultDialBackground = (Brush)Application.Current.FindResource(GaugeColors.TileBrushKey);
         /// <summary>
         /// Gets the default dial background.
         /// </summary>
-        public static Brush DefaultDialBackground => _theBackground;
+        public static Brush DefaultDialBackground => _defaultDialBackground;
         /// <summary>
         /// Gets the burlwood background brush.
         /// </summary>
@@ -40,18 +37,18 @@ namespace ZusiMeterGaugesLib.Common
         #endregion
 
         #region Properties
-        private BackgroundMode _defaultBackgroundMode;
+        private BackgroundMode _backgroundMode;
         /// <summary>
         /// Gets the mode this instance represents.
         /// </summary>
         public BackgroundMode BackgroundMode
         {
-            get => _defaultBackgroundMode;
+            get => _backgroundMode;
             internal set
             {
-                if (_defaultBackgroundMode != value)
+                if (_backgroundMode != value)
                 {
-                    _defaultBackgroundMode = value;
+                    _backgroundMode = value;
                     RaisePropertyChanged(nameof(BackgroundMode));
                 }
             }
@@ -98,7 +95,7 @@ namespace ZusiMeterGaugesLib.Common
 
         internal BackgroundSetting(BackgroundMode mode)
         {
-            _defaultBackgroundMode = mode;
+            _backgroundMode = mode;
         }
 
         internal BackgroundSetting(string serialized)
@@ -107,7 +104,7 @@ namespace ZusiMeterGaugesLib.Common
             // throws IndexOutOfRangeException, and an unknown mode makes Enum.Parse throw. Only the
             // first comma splits, so a file name keeps its own commas.
             string[] parts = serialized.Split(',', 2);
-            _defaultBackgroundMode = (BackgroundMode)Enum.Parse(typeof(BackgroundMode), parts[0], ignoreCase: true);
+            _backgroundMode = (BackgroundMode)Enum.Parse(typeof(BackgroundMode), parts[0], ignoreCase: true);
             _value = parts[1];
             if (_value.StartsWith("#"))
             {
@@ -121,7 +118,7 @@ namespace ZusiMeterGaugesLib.Common
         {
             // Only DefaultDialBackground changes; brushes already taken from it keep the old
             // value.
-            _theBackground = (Brush)Application.Current.FindResource(GaugeColors.BurlwoodBrushKey);
+            _defaultDialBackground = (Brush)Application.Current.FindResource(GaugeColors.BurlwoodBrushKey);
         }
         /// <summary>
         /// Returns a <see cref="System.String"/> that represents this instance.
@@ -130,6 +127,6 @@ namespace ZusiMeterGaugesLib.Common
         /// A <see cref="System.String"/> that represents this instance.
         /// </returns>
         public override string ToString() =>
-            string.Format("{0},{1}", _defaultBackgroundMode, _color.HasValue ? _color.ToString() : _value);
+            string.Format("{0},{1}", _backgroundMode, _color.HasValue ? _color.ToString() : _value);
     }
 }

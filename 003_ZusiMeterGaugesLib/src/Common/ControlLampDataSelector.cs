@@ -10,7 +10,7 @@ namespace ZusiMeterGaugesLib.Common
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
             // Strings get InscriptionTemplate; anything else goes to the base selector.
-            return item is string s ? InscriptionTemplate : base.SelectTemplate(item, container);
+            return item is string ? InscriptionTemplate : base.SelectTemplate(item, container);
         }
     }
 }

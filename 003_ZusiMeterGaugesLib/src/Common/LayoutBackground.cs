@@ -54,9 +54,7 @@ public class LayoutBackground : DependencyObject
         get => _color;
         set
         {
-            Color? c = _color;
-            Color? d = value;
-            if ((c.HasValue != d.HasValue) || (c.HasValue && (c.GetValueOrDefault() != d.GetValueOrDefault())))
+            if (_color != value)
             {
                 _color = value;
                 UpdateBrush();
@@ -231,7 +229,7 @@ public class LayoutBackground : DependencyObject
 
     private static void OnBackgroundChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-        ((d as LayoutBackground)).OnBackgroundChanged();
+        (d as LayoutBackground).OnBackgroundChanged();
     }
     private void OnBackgroundChanged()
     {

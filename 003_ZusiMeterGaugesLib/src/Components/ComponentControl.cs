@@ -25,7 +25,7 @@ namespace ZusiMeterGaugesLib.Components
 			this.Loaded += (s, e) => DidLoad();
 		}
 
-		#region IGau
+		#region IGauge
 		public IGauge Device
 		{
 			get { return this; }

@@ -62,8 +62,7 @@ namespace ZusiMeterGaugesLib.Components
 		}
 		private void ATC_PropertyChanged(Object sender, PropertyChangedEventArgs e)
 		{
-			String name = e.PropertyName;
-			_log.Debug("ATC_PropertyChanged:" + name);
+			_log.Debug("ATC_PropertyChanged:" + e.PropertyName);
 			// Only a change of the whole RunningData reference triggers the lamp update. Changes
 			// inside the running data do not reach here.
 			if (e.PropertyName == nameof(_atc.RunningData))

@@ -25,7 +25,7 @@ namespace ZusiMeterGaugesLib.Components
         /// units only once.
         /// </summary>
         private bool _lmbDown = false;
-        private int _curValue = 0;
+        private int _curIndex = 0;
 
         static ComponentStromabnehmer()
         {
@@ -92,9 +92,9 @@ namespace ZusiMeterGaugesLib.Components
                 _lmbDown = true;
                 // Toggles between 0 and 1. MiddleFrameLit is true exactly while the second unit is
                 // shown.
-                _curValue = (_curValue + 1) % 2;
-                DataContext = _additionalIDs[_additionalIDs.Keys.ElementAt(_curValue)];
-                MiddleFrameLit = _curValue == 1;
+                _curIndex = (_curIndex + 1) % 2;
+                DataContext = _additionalIDs[_additionalIDs.Keys.ElementAt(_curIndex)];
+                MiddleFrameLit = _curIndex == 1;
             }
         }
     }

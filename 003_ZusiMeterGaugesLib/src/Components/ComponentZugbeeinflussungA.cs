@@ -7,11 +7,9 @@ using ZusiFahrpultLib;
 using static ZusiFahrpultLib.ATC.ATCMelderbild;
 using static ZusiFahrpultLib.ATC.StatusTrainControl;
 using static ZusiFahrpultLib.ZFtdID;
-using AtcObject = ZusiFahrpultLib.ATC.AtcObject;
-using ATCRunningData = ZusiFahrpultLib.ATC.AtcRunningData;
+using ZusiFahrpultLib.ATC;
 using Solnetro.WPF;
 using ZusiMeterGaugesLib.Gauges;
-using static System.Enum;
 using static ZusiMeterGaugesLib.Utils.AppHelper;
 
 namespace ZusiMeterGaugesLib.Components
@@ -205,9 +203,9 @@ namespace ZusiMeterGaugesLib.Components
                         BringZusiToFront();
                     };
                 }
-                _clZAM = ControlTemplateEx.FindMandatoryTemplatePart<ControlLamp>(Template, "PART_ZAM", this);
-                _clZAO = ControlTemplateEx.FindMandatoryTemplatePart<ControlLamp>(Template, "PART_ZAO", this);
-                _clZAU = ControlTemplateEx.FindMandatoryTemplatePart<ControlLamp>(Template, "PART_ZAU", this);
+                _clZAM = Template.FindMandatoryTemplatePart<ControlLamp>("PART_ZAM", this);
+                _clZAO = Template.FindMandatoryTemplatePart<ControlLamp>("PART_ZAO", this);
+                _clZAU = Template.FindMandatoryTemplatePart<ControlLamp>("PART_ZAU", this);
             }
         }
 
@@ -260,7 +258,7 @@ namespace ZusiMeterGaugesLib.Components
         /// </summary>
         private void UpdateFlashingLights()
         {
-            if (_atc.RunningData is ATCRunningData data)
+            if (_atc.RunningData is AtcRunningData data)
             {
                 // The 1000 Hz flag depends only on the status B1 or B2, whichever branch below
                 // runs.
@@ -314,10 +312,10 @@ namespace ZusiMeterGaugesLib.Components
                     // Lamps flash only while LM1000Hz is set and the info is Zero or One. Example:
                     // LMO and LM1000Hz set with info Zero gives LmFlashO true; any other info
                     // gives all three false.
-                    bool visible = data.LM1000Hz && (data.Info == Zero || data.Info == One);
-                    LmFlashO = data.LMO & visible;
-                    LmFlashM = data.LMM & visible;
-                    LmFlashU = data.LMU & visible;
+                    bool lm1000Hz = data.LM1000Hz && (data.Info == Zero || data.Info == One);
+                    LmFlashO = data.LMO & lm1000Hz;
+                    LmFlashM = data.LMM & lm1000Hz;
+                    LmFlashU = data.LMU & lm1000Hz;
                 }
             }
         }

@@ -29,9 +29,9 @@ public class ControlLampColor2BrushConverter: IValueConverter
      public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
      {
           // Out-of-range values and anything but a ControlLampColor show the off background.
-          if ( value is ControlLampColor ctrl && (int) ctrl >= 0 && (int) ctrl < _brushes.Length )
+          if ( value is ControlLampColor color && (int) color >= 0 && (int) color < _brushes.Length )
           {
-               return _brushes[ (int) ctrl ];
+               return _brushes[ (int) color ];
           }
      
           return _brushOff;

@@ -18,16 +18,16 @@ public class CornerRadiusConverter : IValueConverter
 
           // The parameter may be a double or a string parsed with en-US rules, e.g. "0.5" with 40
           // gives 20. A missing or unparseable parameter gives 0.
-          double p1 = parameter as double? ?? 0;
+          double factor = parameter as double? ?? 0;
           if ( parameter is string s )
           {
                if ( !string.IsNullOrEmpty( s ) )
                {
-                    double.TryParse( s, NumberStyles.Float, Cultures.EnUS, out p1 );
+                    double.TryParse( s, NumberStyles.Float, Cultures.EnUS, out factor );
                }
           }
 
-          return d * p1;
+          return d * factor;
      }
 
      public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture )

@@ -38,15 +38,15 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         protected int _sizeX;
 
         private readonly int _sizeY;
-        private readonly string _typeName_;
+        private readonly string _typeName;
         private readonly double _valueMultiplier;
 
         protected ZFtdID _ftdId;
         protected uint _selectedMaximum;
 
         private static readonly Dictionary<ExtraGaugeStyle, Style> _resStyles = new Dictionary<ExtraGaugeStyle, Style>();
-        private static readonly string[] _attributeNames1 = new string[] { "IsSteuerwagen", "SelectedVariant", "Indicator" };
-        private static readonly string[] _attributeNames2 = new string[] { "FtdID", "Unit", "ValueMultiplier" };
+        private static readonly string[] _controlAttributeNames = new string[] { "IsSteuerwagen", "SelectedVariant", "Indicator" };
+        private static readonly string[] _deviceAttributeNames = new string[] { "FtdID", "Unit", "ValueMultiplier" };
         public static readonly DependencyProperty GaugeTemplateProperty;
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         public static void SetGaugeTemplate(DependencyObject d, IGaugeTemplate value)
             => d.SetValue(GaugeTemplateProperty, value);
 
-        protected string TypeName => _typeName_;
+        protected string TypeName => _typeName;
         public int Column => _column;
         public string DisplayGroup => _displayGroup;
         public string DisplayName => string.IsNullOrEmpty(_displayName) ? _gaugeName : _displayName;
@@ -96,7 +96,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             _sizeX = version <= 1.0f ? sizeX + sizeX : sizeX;
 
             _sizeY = x.GetAttrValue("sizeY", 0);
-            _typeName_ = x.GetAttrValue("type", string.Empty);
+            _typeName = x.GetAttrValue("type", string.Empty);
 
             _ftdId = x.GetAttrEnum<ZFtdID>("FtdID", ZFtdID.Kein);
             _gaugeName = x.GetAttrValue("Name", string.Empty);
@@ -131,7 +131,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         {
             // reflection will only work with classes defined in current assembly
             object obj;
-            if (!string.IsNullOrEmpty(_typeName_))
+            if (!string.IsNullOrEmpty(_typeName))
             {
                 var asms =
                   from assembly in AppDomain.CurrentDomain.GetAssemblies()
@@ -142,15 +142,15 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
 
                 var typeFound =
                     from type in types
-                    where type.Name == _typeName_
+                    where type.Name == _typeName
                     select type;
 
-                // If no type matches, type1 is null and CreateInstance throws; with duplicate
+                // If no type matches, gaugeType is null and CreateInstance throws; with duplicate
                 // names the first one found wins.
-                Type type1 = typeFound.FirstOrDefault();
+                Type gaugeType = typeFound.FirstOrDefault();
 
                 // store template so that we have all information available to write out our new XML file
-                obj = Activator.CreateInstance(type1);
+                obj = Activator.CreateInstance(gaugeType);
             }
             else
             {
@@ -172,7 +172,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             _row = row;
             BeginSave(writer);
             WriteAttributes(writer, gc);
-            WriteChildren_(writer);
+            WriteChildren(writer);
             writer.WriteEndElement();
         }
 
@@ -192,8 +192,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
                 {
                     if (!_resStyles.ContainsKey(styleType))
                     {
-                        var str = $"{styleType}StyleKey";
-                        pi = typeof(Styles).GetProperty(str, BindingFlags.Static | BindingFlags.Public);
+                        pi = typeof(Styles).GetProperty($"{styleType}StyleKey", BindingFlags.Static | BindingFlags.Public);
                         if (pi == null) throw new Exception($"Styles has no property for style type {styleType}.");
                         style = Application.Current.FindResource(pi.GetValue(null)) as Style;
                         _resStyles[styleType] = style;
@@ -222,12 +221,12 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             writer.WriteAttributeIf(_row > 0, "row", _row);
             writer.WriteAttribute("sizeX", _sizeX);
             writer.WriteAttribute("sizeY", _sizeY);
-            writer.WriteAttributeStringIfNotEmpty("type", _typeName_);
+            writer.WriteAttributeStringIfNotEmpty("type", _typeName);
             writer.WriteAttributeStringIfNotEmpty("Name", _gaugeName);
             writer.WriteAttributeStringIfNotEmpty("displayGroup", _displayGroup);
             writer.WriteAttributeStringIfNotEmpty("displayName", _displayName);
 
-            WriteAttributes(writer, gc, _attributeNames1);
+            WriteAttributes(writer, gc, _controlAttributeNames);
 
             // The inner gauge is reached through a "Device" property when the control has one, and
             // only its own signal attributes are written.
@@ -239,7 +238,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         }
 
         protected virtual void WriteAttributes(XmlWriter writer, IGauge g)
-            => WriteAttributes(writer, g, _attributeNames2);
+            => WriteAttributes(writer, g, _deviceAttributeNames);
 
         /// <summary>
         /// Writes only the listed properties, and only when they differ from their default; a
@@ -291,7 +290,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             }
         }
 
-        protected virtual void WriteChildren_(XmlWriter writer)
+        protected virtual void WriteChildren(XmlWriter writer)
         {
         }
     }

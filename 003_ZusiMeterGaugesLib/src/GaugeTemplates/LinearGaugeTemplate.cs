@@ -43,9 +43,9 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             }
         }
 
-        protected override void WriteChildren_(XmlWriter writer)
+        protected override void WriteChildren(XmlWriter writer)
         {
-            base.WriteChildren_(writer);
+            base.WriteChildren(writer);
             foreach (var id in _altIds)
             {
                 writer.WriteElementString("AltID", id.ToString());

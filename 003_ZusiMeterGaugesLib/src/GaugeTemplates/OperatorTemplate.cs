@@ -34,17 +34,17 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         public OperatorTemplate(XNamespace ns, XElement x, float version)
         {
             var col = x.GetAttrValue("col", 0);
-            var sizex = x.GetAttrValue("sizeX", 0);
+            var sizeX = x.GetAttrValue("sizeX", 0);
             // Older layouts use half-width columns, so col and sizeX are doubled for version 1.0
             // or lower.
             if (version <= 1.0f)
             {
                 col += col;
-                sizex += sizex;
+                sizeX += sizeX;
             }
             _column = col;
             _row = x.GetAttrValue("row", 0);
-            _sizeX = sizex;
+            _sizeX = sizeX;
             _sizeY = x.GetAttrValue("sizeY", 0);
 
             _displayName = x.GetAttrValue("displayName", string.Empty);
@@ -84,10 +84,10 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
                     where type.Name == _typeName
                     select type;
 
-                Type type1 = typeFound.FirstOrDefault();
+                Type gaugeType = typeFound.FirstOrDefault();
 
                 // store template so that we have all information available to write out our new XML file
-                var obj = Activator.CreateInstance(type1);
+                var obj = Activator.CreateInstance(gaugeType);
                 GaugeTemplateBase.SetGaugeTemplate(obj as DependencyObject, this);
                 return obj;
             }

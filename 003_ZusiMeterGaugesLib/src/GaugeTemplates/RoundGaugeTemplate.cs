@@ -24,7 +24,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
         private readonly bool? _hasPassepartout;
         private readonly NeedleFaceType _needleFace;
         private readonly uint _numDecimals;
-        private readonly bool? _suppresFirstTickLabel;
+        private readonly bool? _suppressFirstTickLabel;
 
         /// <summary>
         /// These names must match the public property names on the gauge exactly, or the values are
@@ -40,15 +40,15 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             : base(ns, x, version)
         {
             _classicStyle = x.GetAttrValue<bool?>("ClassicStyle", null);
-            _gaugeNameFontSize = (double)x.GetAttrValue("GaugeNameFontSize", double.NaN);
+            _gaugeNameFontSize = x.GetAttrValue("GaugeNameFontSize", double.NaN);
             _hasDigitalDisplay = x.GetAttrValue<bool?>("HasDigitalDisplay", null);
             _hasPassepartout = x.GetAttrValue<bool?>("HasPassepartout", null);
             _needleFace = x.GetAttrEnum<NeedleFaceType>("NeedleFace", NeedleFaceType.Simple);
             _numDecimals = x.GetAttrValue("NumDecimals", 0u);
-            _suppresFirstTickLabel = x.GetAttrValue<bool?>("SuppressFirstTickLabel", null);
-            _dialEndAngle = (double)x.GetAttrValue("DialEndAngle", double.NaN);
-            _dialStartAngle = (double)x.GetAttrValue("DialStartAngle", double.NaN);
-            _dialStrokeThickness = (double)x.GetAttrValue("DialStrokeThickness", double.NaN);
+            _suppressFirstTickLabel = x.GetAttrValue<bool?>("SuppressFirstTickLabel", null);
+            _dialEndAngle = x.GetAttrValue("DialEndAngle", double.NaN);
+            _dialStartAngle = x.GetAttrValue("DialStartAngle", double.NaN);
+            _dialStrokeThickness = x.GetAttrValue("DialStrokeThickness", double.NaN);
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             obj.SetPropertyValueIf("HasPassepartout", _hasPassepartout, _hasPassepartout.HasValue);
             obj.SetPropertyValueIf("NeedleFace", _needleFace, _needleFace != NeedleFaceType.Simple);
             obj.SetPropertyValueIf("NumDecimals", _numDecimals, _numDecimals != 0);
-            obj.SetPropertyValueIf("SuppressFirstTickLabel", _suppresFirstTickLabel, _suppresFirstTickLabel.HasValue);
+            obj.SetPropertyValueIf("SuppressFirstTickLabel", _suppressFirstTickLabel, _suppressFirstTickLabel.HasValue);
             obj.SetPropertyValueIf("DialEndAngle", _dialEndAngle, !double.IsNaN(_dialEndAngle));
             obj.SetPropertyValueIf("DialStartAngle", _dialStartAngle, !double.IsNaN(_dialStartAngle));
             obj.SetPropertyValueIf("DialStrokeThickness", _dialStrokeThickness, !double.IsNaN(_dialStrokeThickness));

@@ -54,9 +54,9 @@ namespace ZusiMeterGaugesLib.GaugeTemplates
             writer.WriteAttributeIf((_gaugeStyle != ExtraGaugeStyle.DigitalTextGauge), "style", _gaugeStyle);
         }
 
-        protected override void WriteChildren_(XmlWriter writer)
+        protected override void WriteChildren(XmlWriter writer)
         {
-            base.WriteChildren_(writer);
+            base.WriteChildren(writer);
             foreach (var id in _altIds)
             {
                 writer.WriteElementString("AltID", id.ToString());
