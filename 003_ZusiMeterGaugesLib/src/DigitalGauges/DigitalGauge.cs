@@ -28,7 +28,7 @@ public class DigitalGauge : Gauge
           "AltIDs",
           typeof(ObservableCollection<ZFtdID>),
           typeof(DigitalGauge),
-          new PropertyMetadata( default(PropertyChangedCallback) ) );
+          new PropertyMetadata( null ) );
 
      [Category( "Instrument" )]
      public ObservableCollection<ZFtdID> AltIDs
@@ -145,7 +145,7 @@ public class DigitalGauge : Gauge
           // changes nothing but drop a switch still pending from the hold-off.
           if ( Math.Abs( Value ) < 1000.0 )
           {
-               if ( !( DialScale == 1000.0 ) )
+               if ( DialScale != 1000.0 )
                {
                     _pendingAction = null;
                     return;
@@ -164,7 +164,7 @@ public class DigitalGauge : Gauge
           }
           else
           {
-               if ( !( DialScale == 1.0 ) )
+               if ( DialScale != 1.0 )
                {
                     _pendingAction = null;
                     return;
