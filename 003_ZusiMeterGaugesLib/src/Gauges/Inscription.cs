@@ -31,28 +31,13 @@ namespace ZusiMeterGaugesLib.Gauges
         }
 
         /// <summary>
-        /// Same fit test as Adjust.
+        /// Runs Adjust's fit test again once the box has its size, whatever AutoAdjust says.
         /// </summary>
         private void Inscription_Loaded(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrEmpty(base.Text))
             {
-                Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeights.Normal, FontStretch);
-                FormattedText formattedText = new FormattedText(Text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, FontSize, Foreground, VisualTreeHelper.GetDpi(this).PixelsPerDip);
-
-                // Text that overflows the box gets tight line spacing, equal to the font size, so
-                // more lines fit. Text that fits, now that the box has its size, gets the default
-                // spacing back.
-                if (formattedText.Width > ActualWidth || formattedText.Height > ActualHeight)
-                {
-                    LineHeight = FontSize;
-                    LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
-                }
-                else
-                {
-                    LineHeight = double.NaN;
-                    LineStackingStrategy = LineStackingStrategy.MaxHeight;
-                }
+                Adjust(Text, true);
             }
         }
 
